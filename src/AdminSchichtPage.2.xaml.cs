@@ -1,0 +1,14 @@
+using Cyronex.Volunteers.Phone.ViewModels;
+
+namespace Cyronex.Volunteers.Phone;
+
+public partial class AdminSchichtPage : ContentPage {
+    /// <summary>
+    /// View model comes from the caller; the page only binds it.
+    /// </summary>
+    public AdminSchichtPage(SchichtViewModel viewModel) {
+        InitializeComponent();
+        // Set after InitializeComponent so XAML bindings resolve against this view model.
+        BindingContext = viewModel;
+    }
+}

@@ -1,0 +1,24 @@
+using Cyronex.Volunteers.Phone.Models;
+
+namespace Cyronex.Volunteers.Phone;
+
+public partial class CheckInPage : ContentPage
+{
+
+    public CheckInPage()
+	{
+		InitializeComponent();
+	}
+
+    /// <summary>
+    /// async void because it is an event handler; an exception from navigation is not awaited by
+    /// any caller.
+    /// </summary>
+    async void btnErfassung_Click(object sender, EventArgs e)
+    {
+        var seite = new ScanPage();
+
+        await Navigation.PushAsync(seite);
+    }
+
+}

@@ -1,0 +1,35 @@
+using Microsoft.Maui.Storage;
+using Cyronex.Volunteers.Phone.Repositories;
+using System;
+
+namespace Cyronex.Volunteers.Phone
+{
+    public partial class TryLoginPage : ContentPage
+    {
+        public TryLoginPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Routes by the role string from Helper.TryLogin: "Volunteer" opens AppShell, "User" opens
+        /// AdminShell, anything else falls back to the login form.
+        /// </summary>
+        private async void ContentPage_Loaded(object sender, EventArgs e)
+        {
+            string result = await Helper.TryLogin();
+            if (result == "Volunteer")
+            {
+               Application.Current.MainPage = new AppShell();
+                return;
+            }
+            if (result == "User")
+            {
+                Application.Current.MainPage = new AdminShell();
+                return;
+            }
+            // Wrapped in a NavigationPage so the login form can push further pages.
+            Application.Current.MainPage = new NavigationPage(new LoginPage());
+        }
+    }
+}

@@ -1,0 +1,264 @@
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Devices;
+using Microsoft.Maui.Storage;
+using Cyronex.Volunteers.Phone.Models;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Cyronex.Volunteers.Phone
+{
+    public partial class VolunteerPage : ContentPage
+    {
+        public VolunteerViewModel vm { get; set; }
+
+        public VolunteerPage()
+        {
+            InitializeComponent();
+
+        }
+
+        protected override async void OnAppearing()
+        {
+            // The view model is built and loaded only on the first appearance; later appearances
+            // reuse it and reload only when the last load is over a minute old, so going back and
+            // forth between pages does not refetch each time.
+            if (vm == null)
+            {
+                vm = new VolunteerViewModel();
+                vm.Benutzername = App.LoginInfo.Benutzername;
+                // The .Value here assumes the login always carries a PersonId. A null value throws
+                // InvalidOperationException before anything is loaded.
+                vm.PersonId = App.LoginInfo.PersonId.Value;
+                vm.Anmeldung = App.LoginInfo.Anmeldung;
+                vm.IsUserAndVolunteerForSelectedEvent = App.LoginInfo.IsUserAndVolunteerForSelectedEvent;   
+                await LoadData(App.LoginInfo.Anmeldung.VolunteerId);
+                // BindingContext is set only after LoadData finishes, so the bindings first see
+                // the loaded assignment, news and message count.
+                BindingContext = vm;
+
+            }
+            else
+            {
+                if (vm.LastRefresh < DateTime.Now.AddMinutes(-1)) 
+                {
+                    await LoadData(App.LoginInfo.Anmeldung.VolunteerId);
+                }
+            }
+            try
+            {
+                vm.RefreshImageSm();
+                vm.Anmeldung.RefreshLogo();  
+            }
+            catch (Exception ex)
+            {
+
+            }
+
+            var tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += TapGestureRecognizer_Tapped;
+
+            // Handlers are cleared before a new recognizer is added because this runs on every
+            // appearance. Without the Clear, each return to the page would add another handler,
+            // and one tap would open the assignment page several times.
+            var grid = (Grid)pnlEinsatzinfo;
+            grid.GestureRecognizers.Clear();
+            grid.GestureRecognizers.Add(tapGestureRecognizer);
+
+
+            // The handbook panel is shown only when there is a German handbook URL, even though
+            // the button may open the English one.
+            pnlVolunteerhandbuch.IsVisible = !string.IsNullOrEmpty(vm.Anmeldung.Volunteerhandbuch);
+
+            base.OnAppearing();
+        }
+
+        #region Methods
+        private void Tap_Tapped(object sender, TappedEventArgs e)
+        {
+        }
+        public async Task<bool> LoadData(Guid volunteerId)
+        {
+            HttpVolunteerRepository repository = new HttpVolunteerRepository();
+            StartseiteDto dto = await repository.GetStartseiteDto(volunteerId);
+            // A null DTO leaves the page state as it was, including LastRefresh. The next
+            // appearance then retries the load, and the method returns false.
+            if (dto != null)
+            {
+                vm.Anmeldung.Fachbereich = dto.Fachbereich;
+                vm.Anmeldung.Status = dto.Status;
+                if (dto.Einsatz != null)
+                {
+                    vm.Einsatz = dto.Einsatz;
+                }
+                else
+                {
+                    vm.Einsatz = null;
+                }
+                string twoLetterIsoLanguageName = Thread.CurrentThread.CurrentCulture.Name;
+                List<Models.News> news = await repository.GetTopNews(volunteerId, twoLetterIsoLanguageName);
+                vm.News = news;
+                vm.Messages = dto.Messages;
+                // The messages panel is shown only for a positive unread count, so a count of zero
+                // or less hides it.
+                pnlMessages.IsVisible = dto.Messages > 0;                               
+                pnlSchichtleiterCheckin.IsVisible = dto.IsSchichtleiterCheckin;
+                // This timestamp is set only after a load succeeds, and the one-minute check in
+                // OnAppearing reads it.
+                vm.LastRefresh = DateTime.Now;
+                if (DeviceInfo.Platform == DevicePlatform.Android)
+                {
+                    // The app badge is cleared only on Android, and only after the unread count
+                    // has been shown.
+                    Helper_Android.ResetBadgeNumber();
+                }
+                return true;
+            }
+            return false;
+        }
+        #endregion Methods
+
+        private async void btnErfassung_Click(object sender, EventArgs e)
+        {
+            ScanPage page = new ScanPage();
+            await Navigation.PushAsync(page);
+        }
+
+        private async void RefreshView_Refreshing(object sender, EventArgs e)
+        {
+            // IsRefreshing is set back to false even when LoadData returns false. It is not reset
+            // if LoadData throws.
+            vm.IsRefreshing = true;
+            var volunteerId = App.LoginInfo.Anmeldung.VolunteerId;
+            await LoadData(volunteerId);
+            vm.IsRefreshing = false;
+        }
+
+        private async void Schichtplan_Clicked(object sender, EventArgs e)
+        {
+            await Shell.Current.GoToAsync("//schichten");
+        }
+
+        private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+        }
+
+        private async void btnVolunteerCenter_Click(object sender, EventArgs e)
+        {
+            ChatPage page = new ChatPage();
+            ChatViewModel vm = new ChatViewModel();
+            vm.MessageTyp = MessageTyp.Zentrale;
+            vm.Titel = "Volunteer Center";
+            vm.VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId;
+            vm.VolunteerId = App.LoginInfo.Anmeldung.VolunteerId;
+            vm.VolunteerName = App.LoginInfo.Anmeldung.VolunteerId.ToString();
+            vm.PartnerId = System.Guid.Empty;
+            vm.PartnerPersonId = System.Guid.Empty;
+            vm.PartnerName = "Volunteer Center";
+            vm.Absendername = App.LoginInfo.Benutzername;
+            vm.PersonId = this.vm.PersonId;
+            page.vm = vm;
+            page.BindingContext = vm;
+            await Navigation.PushAsync(page);
+            // InitChat runs only after the page has been pushed. The unread reset for the
+            // central-office chat is then sent, so the badge count drops only once the chat has
+            // been opened.
+            page.InitChat();
+            HttpMessengerRepository repositoryV = new HttpMessengerRepository();
+            ChatResetRequest request = new ChatResetRequest()
+            {
+                VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId,
+                Typ = MessageTyp.Zentrale,
+                VolunteerId = App.LoginInfo.Anmeldung.VolunteerId
+            };
+            await repositoryV.Reset(request);
+        }
+
+        private async void Shellcommand_Tapped(object sender, EventArgs e)
+        {
+            TappedEventArgs eP = (TappedEventArgs)e;
+            var param = eP.Parameter.ToString();
+            // The tap parameter holds a route name. The "//" prefix makes it an absolute Shell
+            // route, so navigation replaces the stack instead of pushing onto it.
+            await Shell.Current.GoToAsync("//" + param);
+        }
+        private async void Venues_Tapped(object sender, EventArgs e)
+        {
+        }
+
+
+        private async void Faq_Tapped(object sender, EventArgs e)
+        {
+            await Browser.OpenAsync("https://norlania.example/de/Home/App", BrowserLaunchMode.SystemPreferred);
+        }
+
+        private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
+        {
+            EinsatzPage page = new EinsatzPage();
+            EinsatzPageViewModel vm = new EinsatzPageViewModel()
+            {
+                Benutzername = this.vm.Benutzername,
+                VolunteerId = App.LoginInfo.Anmeldung.VolunteerId,
+                Veranstaltungsbezeichnung = App.LoginInfo.Anmeldung.Bezeichnung,
+                Veranstaltungslogo = App.LoginInfo.Anmeldung.Logo,
+                Veranstaltungstermin = App.LoginInfo.Anmeldung.Termin,
+                Anmeldung = App.LoginInfo.Anmeldung
+            };
+  
+            // This dereferences Einsatz, which LoadData sets to null when there is no current
+            // assignment. The assignment data is loaded before the page is pushed, so the page
+            // first appears already filled.
+            await vm.LoadData(this.vm.Einsatz.Id);
+            page.vm = vm;
+            page.BindingContext = vm;
+            await Navigation.PushAsync(page);
+        }
+
+        private async void btnVolunteerhandbuch_Clicked(object sender, EventArgs e)
+        {
+            string lang = Preferences.Get("Language", "de-DE");
+            string url;
+            // Only an exact "de-DE" preference picks the German handbook. Every other language,
+            // and the default when nothing is stored, falls back on the English URL.
+            if (lang == "de-DE")
+            {
+                url = App.LoginInfo.Anmeldung.Volunteerhandbuch;
+            }
+            else
+            {
+                url = App.LoginInfo.Anmeldung.Volunteerhandbuch_EN;
+            }
+            if (!string.IsNullOrEmpty(url))
+            {
+                await Browser.OpenAsync(url, BrowserLaunchMode.SystemPreferred);
+            }
+        }
+
+        private async void btnNews_Clicked(object sender, EventArgs e)
+        {
+            NewsPage page = new NewsPage();
+            NewsViewModel vm = new NewsViewModel();
+            page.vm = vm;
+            page.BindingContext = vm;
+            await page.LoadData(App.LoginInfo.Anmeldung.VolunteerId);
+            await Navigation.PushAsync(page);
+        }
+
+        private void btnChangeProfile_Click(object sender, EventArgs e)
+        {
+            // Switching is allowed only for someone who is both user and volunteer for the
+            // selected event. Setting the access mode, theme and stored preference before
+            // replacing MainPage makes the admin shell start in the organiser profile.
+            if (App.LoginInfo.IsUserAndVolunteerForSelectedEvent)
+            {
+                Helper.SetTheme(Theme.Norlania);
+                App.LoginInfo.Accessmodus = Accessmodus.User;
+                Preferences.Set("Access", "User");
+                Application.Current.MainPage = new AdminShell();
+
+            }
+        }
+    } 
+}

@@ -161,6 +161,17 @@ public partial class AdminChatPage : ContentPage
         Content = chat;
     }
 
+    private object LoadOutgoingSingleTemplate() => ChatTemplates.OutgoingSingle(Resources);
+    private object LoadOutgoingFirstTemplate() => ChatTemplates.OutgoingFirst(Resources);
+    private object LoadOutgoingMiddleTemplate() => ChatTemplates.OutgoingMiddle(Resources);
+    private object LoadOutgoingLastTemplate() => ChatTemplates.OutgoingLast(Resources);
+    private object LoadIncomingSingleTemplate() => ChatTemplates.IncomingSingle(Resources);
+    private object LoadIncomingFirstTemplate() => ChatTemplates.IncomingFirst(Resources);
+    private object LoadIncomingMiddleTemplate() => ChatTemplates.IncomingMiddle(Resources);
+    private object LoadIncomingLastTemplate() => ChatTemplates.IncomingLast(Resources);
+    private object LoadTimeBreakViewControlTemplate() => ChatTemplates.TimeBreak();
+    private object LoadTimeBreakTemplate() => ChatTemplates.TimeBreak();
+
     private static Setter ThemeSetter(BindableProperty property, object light, object dark)
     {
         var setter = new Setter { Property = property };

@@ -2,7 +2,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Cyronex.Volunteers.Phone.Resources;
-using Cyronex.Volunteers.Phone.Services;
 using Telerik.Maui.Controls;
 
 namespace Cyronex.Volunteers.Phone;

@@ -4,17 +4,9 @@ using System;
 namespace Cyronex.Volunteers.Phone
 {
     [global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("App.xaml")]
-    public class App : global::Microsoft.Maui.Controls.Application
+    public partial class App : global::Microsoft.Maui.Controls.Application
     {
-        public static string Benutzername { get; set; }
         public static string Veranstaltung { get; set; }
-        public static LoginInfo LoginInfo { get; set; }
-
-        public App()
-        {
-            InitializeComponent();
-            MainPage = new NavigationPage(new TryLoginPage());
-        }
 
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Maui.Controls.SourceGen", "1.0.0.0")]
         private void InitializeComponent()
@@ -30,19 +22,16 @@ namespace Cyronex.Volunteers.Phone
 
             Resources = asm4;
 
-            asm1.Source = new global::System.Uri("Resources/Styles/Colors.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute);
             #nullable enable
-            asm1.SetAndLoadSource(asm1.Source, "Resources/Styles/Colors.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(9, 37));
+            global::Microsoft.Maui.Controls.Xaml.ResourceDictionaryHelpers.LoadFromSource(asm1, new global::System.Uri("Resources/Styles/Colors.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute), "Resources/Styles/Colors.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(9, 37));
             asm4.MergedDictionaries.Add(asm1);
 
-            asm2.Source = new global::System.Uri("Resources/Styles/Styles.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute);
             #nullable enable
-            asm2.SetAndLoadSource(asm2.Source, "Resources/Styles/Styles.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(10, 37));
+            global::Microsoft.Maui.Controls.Xaml.ResourceDictionaryHelpers.LoadFromSource(asm2, new global::System.Uri("Resources/Styles/Styles.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute), "Resources/Styles/Styles.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(10, 37));
             asm4.MergedDictionaries.Add(asm2);
 
-            asm3.Source = new global::System.Uri("Resources/Styles/Norlania.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute);
             #nullable enable
-            asm3.SetAndLoadSource(asm3.Source, "Resources/Styles/Norlania.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(11, 37));
+            global::Microsoft.Maui.Controls.Xaml.ResourceDictionaryHelpers.LoadFromSource(asm3, new global::System.Uri("Resources/Styles/Norlania.xaml;assembly=de.norlania.phone", global::System.UriKind.RelativeOrAbsolute), "Resources/Styles/Norlania.xaml", typeof(global::Cyronex.Volunteers.Phone.App).Assembly, new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(11, 37));
             asm4.MergedDictionaries.Add(asm3);
             Resources = asm4;
             #pragma warning restore

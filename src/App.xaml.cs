@@ -20,6 +20,6 @@ public partial class App : Application
 
 	protected override Window CreateWindow(IActivationState activationState)
 	{
-        return new Window(new AppShell());
+        return new Window(new NavigationPage(new TryLoginPage()));
 	}
 }

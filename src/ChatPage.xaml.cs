@@ -1,13 +1,18 @@
 using Microsoft.Maui.Controls.Xaml;
 using Telerik.Maui.Controls;
 using Telerik.Maui.Controls.Chat;
-using Cyronex.Volunteers.Phone.model;
-using Cyronex.Volunteers.Phone.service;
 
 namespace Cyronex.Volunteers.Phone
 {
     public partial class ChatPage : ContentPage
     {
+        private RadChat chat;
+
+        /// <summary>
+        /// The chat to show; set by the opening page before InitChat.
+        /// </summary>
+        public ChatViewModel vm { get; set; }
+
         public ChatPage()
         {
             InitializeComponent();
@@ -181,58 +186,72 @@ namespace Cyronex.Volunteers.Phone
         }
 
         /// <summary>
+        /// Loads the chat of vm.MessageTyp with its day separators; the own messages (the chat's Author) are outgoing.
+        /// </summary>
+        public async Task InitChat()
+        {
+            Chat data = await (vm.MessageTyp switch
+            {
+                MessageTyp.Zentrale => ChatRepository.GetCenterChat(vm.VolunteerId, vm.VolunteerName),
+                MessageTyp.Volunteer => ChatRepository.GetVolunteerChat(vm.VolunteerId, vm.VolunteerName, vm.PartnerId, vm.PartnerPersonId, vm.PartnerName),
+                _ => ChatRepository.GetSchichtChat(vm.VolunteerId, vm.VolunteerName, vm.PartnerId, vm.PartnerName)
+            });
+
+            chat.Author = data.Volunteer;
+            foreach (Message message in data.Messages)
+            {
+                chat.Items.Add(message.IsTimeBreak
+                    ? new TimeBreak { Text = message.Datum.ToString("dddd, dd.MM.yyyy") }
+                    : new TextMessage { Author = message.Author, Text = message.Text, Data = message });
+            }
+        }
+
+        private sealed class OutgoingSingleTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.OutgoingSingle(root.Resources); }
+        private sealed class OutgoingFirstTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.OutgoingFirst(root.Resources); }
+        private sealed class OutgoingMiddleTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.OutgoingMiddle(root.Resources); }
+        private sealed class OutgoingLastTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.OutgoingLast(root.Resources); }
+        private sealed class IncomingSingleTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.IncomingSingle(root.Resources); }
+        private sealed class IncomingFirstTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.IncomingFirst(root.Resources); }
+        private sealed class IncomingMiddleTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.IncomingMiddle(root.Resources); }
+        private sealed class IncomingLastTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.IncomingLast(root.Resources); }
+        private sealed class TimeBreakViewControlTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.TimeBreak(); }
+        private sealed class TimeBreakTemplateLoader { public ChatPage root; public object LoadDataTemplate() => ChatTemplates.TimeBreak(); }
+
+        /// <summary>
         /// Async void handler, so every failure has to be caught here or it would crash the app.
         /// </summary>
         private async void chat_SendMessage(object? sender, EventArgs e)
         {
             System.Diagnostics.Debug.WriteLine("Ausgelöst");
 
-            if (e.ToString() != null && e.ToString() != "" )
+            // Read before the first await: the chat clears its Message once this handler returns.
+            var message = chat.Message as string;
+            if (!string.IsNullOrWhiteSpace(message))
             {
                 try
                 {
-                    
-                    // Takes the sent text out of the event args' string form by cutting the
-                    // record-style wrapper; this depends on the exact ToString format, and text
-                    // that itself contains " }" loses those characters too.
-                    var message = e.ToString().Replace("SrcEventArgs { Value = ", "").Replace(" }", "");
-
                     System.Diagnostics.Debug.WriteLine(message);
 
-                    var senderObj = Account.GetName();
+                    var senderObj = vm.Absendername;
 
-                    // An empty message is not dropped; it is stored and published with the content
-                    // "NULL".
-                    if (message != null && message != "")
+                    Volunteermessage messageItem = new Volunteermessage()
                     {
-                        Message messageItem = new Message()
-                        {
-                            Event = EventDetail.GetTitel(),
-                            Author =  senderObj,
-                            Content = message,
-                            Timestamp = DateTime.Now.ToString()
-                        };
+                        Id = Guid.NewGuid(),
+                        VeranstaltungId = vm.VeranstaltungId,
+                        AbsenderId = vm.VolunteerId,
+                        EmpfaengerId = vm.PartnerId,
+                        Absendername = senderObj,
+                        PersonId = vm.PersonId,
+                        Text = message.Trim(),
+                        Datum = DateTime.Now,
+                        Typ = vm.MessageTyp,
+                        Status = MessageStatus.Gesendet
+                    };
 
-                        // The message is stored before it is published; if storing throws, nothing
-                        // is published and the catch only logs.
-                        await DatabaseService.AddMessage(messageItem);
-                        await App.MessageRepo.AddNewMessage(messageItem);
-                    }
+                    if (await new HttpMessengerRepository().Send(messageItem))
+                        chat.Items.Add(new TextMessage { Author = chat.Author, Text = messageItem.Text, Data = messageItem });
                     else
-                    {
-                        Message messageItem = new Message()
-                        {
-                            Event = EventDetail.GetTitel(),
-                            Author = senderObj,
-                            Content = "NULL",
-                            Timestamp = DateTime.Now.ToString()
-                        };
-
-                        await DatabaseService.AddMessage(messageItem); 
-                        await App.MessageRepo.AddNewMessage(messageItem);
-                    }
-
-                    
+                        await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK");
                 }
                 catch (Exception ex) { System.Diagnostics.Debug.WriteLine("Es ist ein Fehler aufgetreten!"); }
             }

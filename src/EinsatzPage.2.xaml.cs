@@ -14,7 +14,7 @@ public partial class EinsatzPage : ContentPage
     /// Builds the whole page in code. The bindings resolve against the page's BindingContext, so
     /// property names like "Einsatz.Venue" must match the view model exactly.
     /// </summary>
-    private void InitializeComponent()
+    private void BuildPage()
     {
         Title = AppResources.Einsatz_Title;
 

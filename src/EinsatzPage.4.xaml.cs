@@ -1,14 +1,5 @@
 using Microsoft.Maui.Layouts;
-using Cyronex.Dialog.Utilities.Shared;
-using Cyronex.Volunteers.Common.Maui.Services;
-using Cyronex.Volunteers.Common.Maui.Services.Rest;
-using Cyronex.Volunteers.Common.Maui.Styles;
-using Cyronex.Volunteers.Common.Maui.Utilities;
-using Cyronex.Volunteers.Common.Maui.ViewModels;
-using Cyronex.Volunteers.Common.Maui.Views;
 using Telerik.Maui.Controls;
-using Telerik.Maui.Controls.ImageEditor;
-using Cyronex.Common.Utilities.Http;
 
 namespace Cyronex.Volunteers.Phone;
 
@@ -17,6 +8,16 @@ namespace Cyronex.Volunteers.Phone;
 public partial class EinsatzPage : ContentPage
 {
 	#region Templates
+
+	private object LoadSchichtleiterTemplate()
+	{
+		return ((DataTemplate)Resources["SchichtleiterTemplate"]).CreateContent();
+	}
+
+	private object LoadVolunteerTemplate()
+	{
+		return CreateVolunteerTemplate().CreateContent();
+	}
 
 	private DataTemplate CreateVolunteerTemplate()
 	{
@@ -146,16 +147,6 @@ public partial class EinsatzPage : ContentPage
 		};
 		icon.SetAppThemeColor(FontImageSource.ColorProperty, GetResourceColor("PrimaryColor"), GetResourceColor("PrimaryLightColor"));
 		return icon;
-	}
-
-	private static Color? GetResourceColor(string key)
-	{
-		// Returns null when there is no current application, when the key is missing, or when the
-		// entry is not a Color.
-		if (Application.Current?.Resources.TryGetValue(key, out var value) == true && value is Color color)
-			return color;
-
-		return null;
 	}
 
 	#endregion

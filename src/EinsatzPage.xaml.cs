@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Controls;
@@ -12,7 +13,6 @@ using TapGestureRecognizer = Microsoft.Maui.Controls.TapGestureRecognizer;
 
 namespace Cyronex.Volunteers.Phone;
 
-[XamlFilePath("Pages\\Volunteer\\EinsatzPage.xaml")]
 public partial class EinsatzPage : ContentPage
 {
     public EinsatzPageViewModel vm { get; set; }
@@ -21,7 +21,8 @@ public partial class EinsatzPage : ContentPage
     public EinsatzPage()
     {
         InitializeComponent();
-        MessagingCenter.Subscribe<AppShell, NotificationData>(this, "NotificationReceived", (obj, item) =>
+        BuildPage();
+        WeakReferenceMessenger.Default.Register<NotificationData>(this, (obj, item) =>
         {
             // Push notifications can arrive before the page has a view model or a loaded
             // assignment, so both are checked before anything is touched.

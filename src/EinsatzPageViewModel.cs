@@ -1,5 +1,4 @@
 using Cyronex.Wpf;
-using Cyronex.Wpf.Help;
 using System.Threading.Tasks;
 
 namespace Cyronex.Volunteers.Phone

@@ -42,14 +42,14 @@ namespace Cyronex.Volunteers.Phone
         /// <summary>
         /// Takes a shift id, not a volunteer id, unlike the other list calls.
         /// </summary>
-        public async Task<List<AsPlanData.Volunteer>?> Schichtteam(Guid schichtId)
+        public async Task<List<Volunteer>?> Schichtteam(Guid schichtId)
         {
             HttpResponseMessage response = await client.GetAsync(
                     $"rpc/Volunteer/Schichtteam/{schichtId}");
 
             if (response.IsSuccessStatusCode)
             {
-                List<AsPlanData.Volunteer>? idList = await response.Content.ReadFromJsonAsync<List<AsPlanData.Volunteer>>();
+                List<Volunteer>? idList = await response.Content.ReadFromJsonAsync<List<Volunteer>>();
                 return idList;
             }
             return null;

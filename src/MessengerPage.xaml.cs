@@ -1,8 +1,6 @@
 using System;
-using common;
 using Microsoft.Maui.Storage;
 using Cyronex.Volunteers.Phone.Resources;
-using static System.Net.WebRequestMethods;
 
 namespace Cyronex.Volunteers.Phone;
 
@@ -21,37 +19,6 @@ public partial class MessengerPage : ContentPage
     protected override async void OnAppearing()
     {
         base.OnAppearing();
-
-        if (!App.User.IsChatEnabled)
-        {
-            await DisplayAlert(AppResources.Messenger, "Du kannst das Chat-Feautre aktuell nicht verwenden, da die notwendige Push-Vorraussetzung nicht gegeben.", "OK");
-            await Navigation.PushAsync(new MainPage());
-        }
-        //check if low on memory
-        var trigger = Preferences.Get(common.Constants.PREF_WIPETRIGGER, DateTime.Now.ToString());
-        var triggerTime = DateTime.Parse(trigger);
-
-        if (triggerTime > DateTime.Now)
-        {
-            Preferences.Set(common.Constants.PREF_WIPETRIGGER, DateTime.Now.AddHours(1).ToString());
-
-#if ANDROID
-            Xamarin.Text.AwesomeTextInput.KeyboardHelper.HideKeyboard();
-#endif
-            await DisplayAlert2.Alert(AppResources.MainErrorMemory, AppResources.ActionTitleUpdateData, null, AppResources.ActionUpdateData, AppResources.ActionDeny);
-            Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(() => { (Microsoft.Maui.Controls.Application.Current as App).ReloadModel(); });
-            return;
-        }
-        if (App.Masterdata.LastUpdate.AddMinutes(10).ToUniversalTime() < DateTime.Now.ToUniversalTime())
-        {
-            await App.Masterdata.UpdateAsync();
-        }
-
-        var user = DependencyService.Get<ILocalDbService>().GetUser();
-        user.AmountOfLoggedInUses++;
-
-        var messengerPageUri = common.Constants.RestUris.GetBaseUri(AppConstants.DomainUrl, AppConstants.SsoLoginUrl, WebViewLoginMode.MessengerPage, user.Credential, user.City);
-        Uri = messengerPageUri;
 
         Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(async () =>
         {
@@ -75,5 +42,91 @@ public partial class MessengerPage : ContentPage
     private async void btnVolunteerCenter_Click(object sender, EventArgs e)
     {
         await OnBtnVolunteerCenterClick(e);
+    }
+
+    /// <summary>
+    /// The person's chats (Volunteer Center, volunteers, shifts); the page is its own binding context.
+    /// </summary>
+    public List<ChatInfo> Chats { get; set; }
+
+    public ChatInfo SelectedItem { get; set; }
+
+    private async Task LoadData()
+    {
+        HttpMessengerRepository repository = new HttpMessengerRepository();
+        var data = await repository.GetChats(App.LoginInfo.PersonId.Value) ?? new List<ChatInfoDto>();
+
+        Chats = data.Select(x => new ChatInfo(x)).ToList();
+        BindingContext = this;
+        OnPropertyChanged(nameof(Chats));
+
+        pnlContent.IsVisible = Chats.Count > 0;
+        pnlEmpty.IsVisible = Chats.Count == 0;
+    }
+
+    private async Task OnSelectionChanged(SelectionChangedEventArgs e)
+    {
+        // Clearing the selection below raises SelectionChanged again with nothing selected.
+        if (e.CurrentSelection.FirstOrDefault() is not ChatInfo chatInfo) return;
+        pnlContent.SelectedItem = null;
+
+        if (chatInfo.Typ == MessageTyp.Zentrale)
+        {
+            await OnBtnVolunteerCenterClick(e);
+            return;
+        }
+
+        // As TeamPage (volunteer) and EinsatzPage (shift) open them: the partner is the chat's id.
+        await OpenChat(new ChatViewModel()
+        {
+            MessageTyp = chatInfo.Typ,
+            Titel = chatInfo.Name,
+            VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId,
+            VolunteerId = App.LoginInfo.Anmeldung.VolunteerId,
+            VolunteerName = App.LoginInfo.Anmeldung.VolunteerId.ToString(),
+            PartnerId = chatInfo.Id,
+            PartnerPersonId = chatInfo.PersonId,
+            PartnerName = chatInfo.Name,
+            Absendername = App.LoginInfo.Benutzername,
+            PersonId = App.LoginInfo.PersonId.Value
+        });
+    }
+
+    private async Task OnBtnVolunteerCenterClick(EventArgs e)
+    {
+        await OpenChat(new ChatViewModel()
+        {
+            MessageTyp = MessageTyp.Zentrale,
+            Titel = "Volunteer Center",
+            VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId,
+            VolunteerId = App.LoginInfo.Anmeldung.VolunteerId,
+            VolunteerName = App.LoginInfo.Anmeldung.VolunteerId.ToString(),
+            PartnerId = Guid.Empty,
+            PartnerPersonId = Guid.Empty,
+            PartnerName = "Volunteer Center",
+            Absendername = App.LoginInfo.Benutzername,
+            PersonId = App.LoginInfo.PersonId.Value
+        });
+    }
+
+    /// <summary>
+    /// Opens the chat, then resets its unread count, as VolunteerPage does for the Volunteer Center.
+    /// </summary>
+    private async Task OpenChat(ChatViewModel chatVm)
+    {
+        ChatPage page = new ChatPage();
+        page.vm = chatVm;
+        page.BindingContext = chatVm;
+        await Navigation.PushAsync(page);
+        page.InitChat();
+
+        HttpMessengerRepository repository = new HttpMessengerRepository();
+        await repository.Reset(new ChatResetRequest()
+        {
+            VeranstaltungId = chatVm.VeranstaltungId,
+            VolunteerId = chatVm.VolunteerId,
+            Id = chatVm.PartnerId,
+            Typ = chatVm.MessageTyp
+        });
     }
 }

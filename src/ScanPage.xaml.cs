@@ -1,5 +1,3 @@
-using Cyronex.Volunteers.Core.Interfaces;
-using Cyronex.Volunteers.Phone.Pages.Barcode;
 using Telerik.Maui.Controls.Compatibility;
 
 namespace Cyronex.Volunteers.Phone

@@ -6,7 +6,6 @@ using System.Net.Http.Json;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Extensions.Configuration;
-using static Microsoft.Maui.Controls.Internals.XamlC;
 
 namespace Cyronex.Volunteers.Phone;
 

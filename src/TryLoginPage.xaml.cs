@@ -1,5 +1,4 @@
 using Microsoft.Maui.Storage;
-using Cyronex.Volunteers.Phone.Repositories;
 using System;
 
 namespace Cyronex.Volunteers.Phone

@@ -17,16 +17,6 @@ public partial class VolunteerPage : ContentPage
     private Button pnlAlleNews2;
     private Button pnlAlleNews;
 
-    public VolunteerPage()
-	{
-		InitializeComponent();
-
-        // GetService returns null if the view model is not registered. OnAppearing checks for that
-        // case, but refresh does not.
-        BindingContext = viewModel = Ioc.Default.GetService<VolunteerViewModel>();
-
-    }
-
     /// <summary>
     /// Returns null when there is no application or the key is missing. The theme setter then
     /// receives null for that mode.
@@ -265,7 +255,7 @@ public partial class VolunteerPage : ContentPage
             Padding = new Thickness(5, 0),
             Content = pnlEinsatzinfo
         };
-        einsatzFrame.SetAppTheme(Frame.BorderColorProperty, ThemeResource("LightFrameColor"), ThemeResource("DarkFrameColor"));
+        einsatzFrame.SetAppTheme(Microsoft.Maui.Controls.Frame.BorderColorProperty, ThemeResource("LightFrameColor"), ThemeResource("DarkFrameColor"));
         einsatzFrame.SetBinding(VisualElement.IsVisibleProperty, "IsEinsatzVorhanden");
         einsatzFrame.SetAppThemeColor(VisualElement.BackgroundColorProperty, Colors.White, Colors.Black);
         pnlEinsatz.Children.Add(einsatzFrame);
@@ -382,7 +372,7 @@ public partial class VolunteerPage : ContentPage
             Margin = new Thickness(10, 20),
             Content = newsPanel
         };
-        newsFrame.SetAppTheme(Frame.BorderColorProperty, ThemeResource("LightFrameColor"), ThemeResource("DarkFrameColor"));
+        newsFrame.SetAppTheme(Microsoft.Maui.Controls.Frame.BorderColorProperty, ThemeResource("LightFrameColor"), ThemeResource("DarkFrameColor"));
         newsFrame.SetAppThemeColor(VisualElement.BackgroundColorProperty, Colors.White, Colors.Black);
         content.Children.Add(newsFrame);
 
@@ -394,186 +384,5 @@ public partial class VolunteerPage : ContentPage
         refreshView.Refreshing += RefreshView_Refreshing;
 
         Content = refreshView;
-    }
-
-    private void Shellcommand_Tapped(System.Object sender, TappedEventArgs e)
-    {
-        // Parameters other than the listed routes are ignored.
-        switch(e.Parameter)
-        {
-            case "messenger":
-                Shell.Current.GoToAsync("messenger");
-                break;
-            case "hilfe":
-                Shell.Current.GoToAsync("hilfe");
-                break;
-        }
-        
-    }
-
-    protected override async void OnAppearing()
-    {
-        if (viewModel != null)
-        {
-            // The base call is made only when a view model was resolved. Without one, the page
-            // loads no data at all.
-            base.OnAppearing();
-
-            try
-            {
-                await viewModel.GetAllUserEinsatzAsync();
-                await viewModel.GetUserNachrichten();
-                // The visibility of pnlAlleNews2 is written up to three times in this sequence,
-                // and the last write wins. The news result sets it first. The handbook result then
-                // overwrites it, and being a shift leader forces it hidden. Reordering these
-                // awaits changes which button shows.
-                if (await viewModel.GetNews() == false) pnlAlleNews2.IsVisible = false; else pnlAlleNews2.IsVisible = true;
-
-                if (await viewModel.GetEinsatzinformationen() == false) pnlEinsatzinfo.IsVisible = false; else pnlEinsatzinfo.IsVisible = true;
-
-                if (await viewModel.GetEinsatz() == false)
-                {                   
-                    pnlEinsatz.IsVisible = false;
-
-                }
-                else
-                {
-                    // Once a shift exists, the lower "Alle News" button is hidden. Nothing on this
-                    // page sets it visible again, so it stays hidden for the life of the page.
-                    pnlAlleNews.IsVisible = false;
-                    pnlEinsatz.IsVisible = true;
-
-                }
-
-                if (await viewModel.GetVolunteerHandbuch())
-                {
-
-                    pnlVolunteerhandbuch.IsVisible = true;
-                    pnlAlleNews2.IsVisible = false;
-
-                }
-                else
-                {
-                    pnlVolunteerhandbuch.IsVisible = false;
-                    pnlAlleNews2.IsVisible = true;
-                }
-
-                if (await viewModel.IsShiftleader())
-                {
-                    pnlSchichtleiterCheckin.IsVisible = true;
-                    pnlAlleNews2.IsVisible = false;
-                }
-                else
-                {
-                    pnlSchichtleiterCheckin.IsVisible = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                // Any failing load stops the remaining steps. Panels not yet reached keep the
-                // visibility from the previous load.
-                await Shell.Current.DisplayAlert("Error!", ex.Message, "OK");
-            }
-        }
-    }
-    /// <summary>
-    /// The button is disabled while navigating so repeated taps cannot push the page twice. It is
-    /// enabled again once GoToAsync completes.
-    /// </summary>
-    private async void btnErfassung_Click(object sender, EventArgs e)
-    {
-        var button = (Button)sender;
-        button.IsEnabled = false;
-
-        await Shell.Current.GoToAsync("registration");
-
-        button.IsEnabled = true;
-    }
-
-    private async void btnVolunteerhandbuch_Clicked(object sender, EventArgs e)
-    {
-
-    }
-
-    private async void btnChangeProfile_Click(object sender, EventArgs e)
-    {
-        await Shell.Current.GoToAsync("more/changeProfile");
-    }
-
-    private async void btnNews_Clicked(object sender, EventArgs e)
-    {
-        var button = (Button)sender;
-        button.IsEnabled = false;
-
-        await Shell.Current.GoToAsync("News");
-
-        button.IsEnabled = true;
-    }
-
-    private async void btnVolunteerCenter_Click(object sender, EventArgs e)
-    {
-        var item = (ToolbarItem)sender;
-        item.IsEnabled = false;
-
-        await Shell.Current.GoToAsync("Volunteercenter");
-
-        item.IsEnabled = true;
-    }
-
-    /// <summary>
-    /// IsRefreshing is reset after the catch, so the spinner stops even when a load throws.
-    /// </summary>
-    private async void RefreshView_Refreshing(object sender, EventArgs e)
-    {
-        try
-        {
-            await viewModel.GetAllUserEinsatzAsync();
-            await viewModel.GetUserNachrichten();
-            // This repeats the OnAppearing sequence step by step. The two must change together, or
-            // pull-to-refresh will show different panels than the first load.
-            if (await viewModel.GetNews() == false) pnlAlleNews2.IsVisible = false; else pnlAlleNews2.IsVisible = true;
-
-            if (await viewModel.GetEinsatzinformationen() == false) pnlEinsatzinfo.IsVisible = false; else pnlEinsatzinfo.IsVisible = true;
-
-            if (await viewModel.GetEinsatz() == false)
-            {
-                pnlEinsatz.IsVisible = false;
-
-            }
-            else
-            {
-                pnlAlleNews.IsVisible = false;
-                pnlEinsatz.IsVisible = true;
-
-            }
-
-            if (await viewModel.GetVolunteerHandbuch())
-            {
-
-                pnlVolunteerhandbuch.IsVisible = true;
-                pnlAlleNews2.IsVisible = false;
-
-            }
-            else
-            {
-                pnlVolunteerhandbuch.IsVisible = false;
-                pnlAlleNews2.IsVisible = true;
-            }
-
-            if (await viewModel.IsShiftleader())
-            {
-                pnlSchichtleiterCheckin.IsVisible = true;
-                pnlAlleNews2.IsVisible = false;
-            }
-            else
-            {
-                pnlSchichtleiterCheckin.IsVisible = false;
-            }
-        }
-        catch (Exception ex)
-        {
-            await Shell.Current.DisplayAlert("Error!", ex.Message, "OK");
-        }
-        ((RefreshView)sender).IsRefreshing = false;
     }
 }

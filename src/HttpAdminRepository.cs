@@ -1,0 +1,39 @@
+using System.Net.Http.Json;
+
+namespace Cyronex.Volunteers.Phone
+{
+    /// <summary>
+    /// Organiser calls for the event chosen at login (App.LoginInfo.VeranstaltungId).
+    /// </summary>
+    public class HttpAdminRepository : HttpRepositoryBase
+    {
+        public async Task<List<SchichtHeader>> GetSchichten()
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Admin/Schichten/{App.LoginInfo.VeranstaltungId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<SchichtHeader> idList = await response.Content.ReadFromJsonAsync<List<SchichtHeader>>();
+                return idList;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The event's shifts that have chat messages, newest message first.
+        /// </summary>
+        public async Task<List<SchichtChatItem>> GetSchichtChats()
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Admin/SchichtChats/{App.LoginInfo.VeranstaltungId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<SchichtChatItem> idList = await response.Content.ReadFromJsonAsync<List<SchichtChatItem>>();
+                return idList;
+            }
+            return null;
+        }
+    }
+}

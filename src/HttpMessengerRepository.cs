@@ -1,0 +1,92 @@
+using System.Net.Http.Json;
+
+namespace Cyronex.Volunteers.Phone
+{
+    /// <summary>
+    /// Messages of the Volunteer Center, volunteer and shift chats, oldest first. The lists return
+    /// null on a non-success status.
+    /// </summary>
+    public class HttpMessengerRepository : HttpRepositoryBase
+    {
+        public async Task<List<Volunteermessage>> GetDataCenter(Guid volunteerId)
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Messenger/GetDataCenter/{volunteerId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
+                return idList;
+            }
+            return null;
+        }
+
+        public async Task<List<Volunteermessage>> GetDataVolunteer(Guid volunteerId, Guid partnerId)
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Messenger/GetDataVolunteer/{volunteerId}/{partnerId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
+                return idList;
+            }
+            return null;
+        }
+
+        public async Task<List<Volunteermessage>> GetDataSchicht(Guid schichtId)
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Messenger/GetDataSchicht/{schichtId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
+                return idList;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The person's chats that have messages, newest first. Id is the chat's key: the own
+        /// volunteer id for the Volunteer Center, the partner's volunteer id, or the shift id.
+        /// Anzahl is the number of unread messages.
+        /// </summary>
+        public async Task<List<ChatInfoDto>> GetChats(Guid personId)
+        {
+            HttpResponseMessage response = await client.GetAsync(
+                    $"rpc/Messenger/GetChats/{personId}");
+
+            if (response.IsSuccessStatusCode)
+            {
+                List<ChatInfoDto> idList = await response.Content.ReadFromJsonAsync<List<ChatInfoDto>>();
+                return idList;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Posts a message: Typ says the chat, AbsenderId the sender (volunteer id, or for
+        /// organisers the BenutzerId; none for the Volunteer Center), EmpfaengerId the volunteer,
+        /// partner or shift.
+        /// </summary>
+        public async Task<bool> Send(Volunteermessage message)
+        {
+            HttpResponseMessage response = await client.PostAsJsonAsync(
+                    "rpc/Messenger/Send", message);
+
+            return response.IsSuccessStatusCode;
+        }
+
+        /// <summary>
+        /// Marks the chat's messages as read by request.VolunteerId.
+        /// </summary>
+        public async Task<bool> Reset(ChatResetRequest request)
+        {
+            HttpResponseMessage response = await client.PostAsJsonAsync(
+                    "rpc/Messenger/Reset", request);
+
+            return response.IsSuccessStatusCode;
+        }
+    }
+}

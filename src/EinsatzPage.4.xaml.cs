@@ -37,6 +37,14 @@ public partial class EinsatzPage : ContentPage
 			tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
 			tapGesture.Tapped += TapGestureRecognizer_Tapped;
 			grid.GestureRecognizers.Add(tapGesture);
+			// Swiping right checks the volunteer in, swiping left cancels the check-in.
+			foreach (var direction in new[] { SwipeDirection.Left, SwipeDirection.Right })
+			{
+				var swipeGesture = new SwipeGestureRecognizer { Direction = direction };
+				swipeGesture.SetBinding(SwipeGestureRecognizer.CommandParameterProperty, new Binding("."));
+				swipeGesture.Swiped += TapGestureRecognizer_Swiped;
+				grid.GestureRecognizers.Add(swipeGesture);
+			}
 
 			var row = new RowDefinition();
 			row.SetBinding(RowDefinition.HeightProperty, "DataRowSize");

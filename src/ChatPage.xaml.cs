@@ -188,16 +188,22 @@ namespace Cyronex.Volunteers.Phone
         /// <summary>
         /// Loads the chat of vm.MessageTyp with its day separators; the own messages (the chat's Author) are outgoing.
         /// </summary>
+        /// <summary>
+        /// An organiser answers in a volunteer's Volunteer Center chat as the Volunteer Center.
+        /// </summary>
+        private bool IsCenter => vm.MessageTyp == MessageTyp.Zentrale && Shell.Current is AdminShell;
+
         public async Task InitChat()
         {
             Chat data = await (vm.MessageTyp switch
             {
+                MessageTyp.Zentrale when IsCenter => ChatRepository.GetAdminCenterChat(vm.VolunteerId, vm.VolunteerName),
                 MessageTyp.Zentrale => ChatRepository.GetCenterChat(vm.VolunteerId, vm.VolunteerName),
                 MessageTyp.Volunteer => ChatRepository.GetVolunteerChat(vm.VolunteerId, vm.VolunteerName, vm.PartnerId, vm.PartnerPersonId, vm.PartnerName),
                 _ => ChatRepository.GetSchichtChat(vm.VolunteerId, vm.VolunteerName, vm.PartnerId, vm.PartnerName)
             });
 
-            chat.Author = data.Volunteer;
+            chat.Author = IsCenter ? data.Partner : data.Volunteer;
             foreach (Message message in data.Messages)
             {
                 chat.Items.Add(message.IsTimeBreak
@@ -238,8 +244,8 @@ namespace Cyronex.Volunteers.Phone
                     {
                         Id = Guid.NewGuid(),
                         VeranstaltungId = vm.VeranstaltungId,
-                        AbsenderId = vm.VolunteerId,
-                        EmpfaengerId = vm.PartnerId,
+                        AbsenderId = IsCenter ? null : vm.VolunteerId,
+                        EmpfaengerId = IsCenter ? vm.VolunteerId : vm.PartnerId,
                         Absendername = senderObj,
                         PersonId = vm.PersonId,
                         Text = message.Trim(),

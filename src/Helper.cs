@@ -172,6 +172,8 @@ public static class Helper
     {
         Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(language);
         Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(language);
+        // The culture set above flows only with this async call; the default also reaches its caller.
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = new System.Globalization.CultureInfo(language);
 
         Microsoft.Maui.Controls.Device.BeginInvokeOnMainThread(() =>
         {

@@ -51,7 +51,6 @@ public static partial class Phone
 
         // The phone's language: German, the app's main language.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-DE");
-        CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.DefaultThreadCurrentCulture;
 
         ui = new UiThread();
         SynchronizationContext.SetSynchronizationContext(ui);

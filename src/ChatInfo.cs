@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
-using Cyronex.Volunteers.Phone.Resources;
 
 namespace Cyronex.Volunteers.Phone
 {
@@ -15,7 +14,7 @@ namespace Cyronex.Volunteers.Phone
             PersonId = dto.PersonId;
             Name = dto.Name;
             Typ = dto.Typ;
-            Description = dto.Anzahl == 0 ? "" : string.Format(dto.Anzahl == 1 ? AppResources.Nachrichtentext : AppResources.Nachrichtentext_Plural, dto.Anzahl);
+            Description = dto.Anzahl == 0 ? "" : Helper.GetNachrichtentext(dto.Anzahl);
             LastMessageDatetimeString = dto.Datum == default ? "" : dto.Datum.ToString("dd.MM.yyyy HH:mm");
             User = new ChatUser
             {

@@ -31,6 +31,14 @@ public static class Helper
     }
 
     /// <summary>
+    /// The unread-messages text: singular for one message, plural otherwise.
+    /// </summary>
+    public static string GetNachrichtentext(int anzahl)
+    {
+        return string.Format(anzahl == 1 ? AppResources.Nachrichtentext : AppResources.Nachrichtentext_Plural, anzahl);
+    }
+
+    /// <summary>
     /// Reads saved settings from Preferences. Missing keys come back as empty strings, not null,
     /// and VeranstaltungId stays null when no event id is stored.
     /// </summary>

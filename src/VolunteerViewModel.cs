@@ -94,7 +94,7 @@ namespace Cyronex.Volunteers.Phone
             }
         }
 
-        public string Nachrichtentext => string.Format(messages == 1 ? AppResources.Nachrichtentext : AppResources.Nachrichtentext_Plural, messages);
+        public string Nachrichtentext => Helper.GetNachrichtentext(messages);
 
         public bool IsRefreshing
         {

@@ -110,7 +110,7 @@ public partial class AdminChatPage : ContentPage
         resources.Add("OutgoingLabelStyle", outgoingLabelStyle);
 
         var incomingLabelStyle = new Style(typeof(Label)) { BasedOn = defaultLabelStyle };
-        incomingLabelStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.End });
+        incomingLabelStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Start });
         incomingLabelStyle.Setters.Add(ThemeSetter(Label.TextColorProperty,
             new DynamicResource("SecondaryColor"), new DynamicResource("PrimaryColor")));
         resources.Add("IncomingLabelStyle", incomingLabelStyle);
@@ -206,9 +206,16 @@ public partial class AdminChatPage : ContentPage
             email = _adminEmail,
             message = text.Trim()
         };
-        var resp = await _http.PostAsJsonAsync(
-            $"{MauiProgram.ApiBaseUrl}/GruppenChat/nachricht", req);
-        if (!resp.IsSuccessStatusCode)
+        HttpResponseMessage resp = null;
+        try
+        {
+            resp = await _http.PostAsJsonAsync(
+                $"{MauiProgram.ApiBaseUrl}/GruppenChat/nachricht", req);
+        }
+        catch (Exception)
+        {
+        }
+        if (resp == null || !resp.IsSuccessStatusCode)
             await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK");
 
         // Reloads even after a failed send, so the view always mirrors the server.
@@ -223,8 +230,17 @@ public partial class AdminChatPage : ContentPage
 
     private async Task LoadMessages()
     {
-        var wrapper = await _http.GetFromJsonAsync<Wrapper>(
-            $"{MauiProgram.ApiBaseUrl}/GruppenChat/nachrichten?gruppenId={_group.GruppenId}");
+        Wrapper wrapper;
+        try
+        {
+            wrapper = await _http.GetFromJsonAsync<Wrapper>(
+                $"{MauiProgram.ApiBaseUrl}/GruppenChat/nachrichten?gruppenId={_group.GruppenId}");
+        }
+        catch (Exception)
+        {
+            // Unreachable server or error status: the shown messages stay as they were.
+            return;
+        }
 
         // The list is rebuilt from scratch on every load, so messages are never duplicated when
         // loading runs again after sending, on appearing or on load.

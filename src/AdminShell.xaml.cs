@@ -14,7 +14,7 @@ namespace Cyronex.Volunteers.Phone
         private async void OnMenuItemClicked(object sender, EventArgs e)
         {
             Preferences.Remove("Email");
-            Preferences.Remove("Password");
+            SecureStorage.Default.Remove("Password");
             Preferences.Remove("VeranstaltungId");
             Preferences.Remove("Access");
             await Current.GoToAsync("//LoginPage");

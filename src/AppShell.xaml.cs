@@ -43,7 +43,7 @@ namespace Cyronex.Volunteers.Phone
             // Clears the stored login so the next start asks again; the routes below must stay
             // registered in AppShell.xaml.
             Preferences.Remove("Email");
-            Preferences.Remove("Password");
+            SecureStorage.Default.Remove("Password");
             Preferences.Remove("VeranstaltungId");
             Preferences.Remove("Access");
             await Current.GoToAsync("//LoginPage");

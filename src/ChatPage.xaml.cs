@@ -97,7 +97,7 @@ namespace Cyronex.Volunteers.Phone
             resources.Add("OutgoingLabelStyle", outgoingLabelStyle);
 
             var incomingLabelStyle = new Style(typeof(Label)) { BasedOn = defaultLabelStyle };
-            incomingLabelStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.End });
+            incomingLabelStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Start });
             incomingLabelStyle.Setters.Add(ThemeSetter(Label.TextColorProperty, Resource("SecondaryColor"), Resource("PrimaryColor")));
             resources.Add("IncomingLabelStyle", incomingLabelStyle);
 
@@ -259,7 +259,7 @@ namespace Cyronex.Volunteers.Phone
                     else
                         await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK");
                 }
-                catch (Exception ex) { System.Diagnostics.Debug.WriteLine("Es ist ein Fehler aufgetreten!"); }
+                catch (Exception ex) { await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK"); }
             }
             else
             {

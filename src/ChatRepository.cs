@@ -191,7 +191,8 @@ namespace Cyronex.Volunteers.Phone
 
         /// <summary>
         /// Group chat for a shift. Each sender with an id becomes one Author, keyed by that id and
-        /// added the first time the sender appears.
+        /// added the first time the sender appears; a message without sender id (center staff) is
+        /// shown under its sender name.
         /// </summary>
         public static async Task<Chat> GetSchichtChat(Guid volunteerId, string volunteerName, Guid schichtId, string schichtName)
         {
@@ -231,7 +232,8 @@ namespace Cyronex.Volunteers.Phone
 
                 chat.Messages.Add(new Message()
                 {
-                    Author = (message.AbsenderId == volunteerId) ? chat.Volunteer : chat.Autoren[message.AbsenderId.Value],
+                    Author = (message.AbsenderId == volunteerId) ? chat.Volunteer
+                        : message.AbsenderId.HasValue ? chat.Autoren[message.AbsenderId.Value] : new Author() { Name = message.Absendername },
                     Datum = message.Datum,
                     Text = message.Text,
                 });

@@ -112,14 +112,14 @@ public partial class EinsatzPage : ContentPage
             // On platforms other than iOS and Android nothing opens when both values are set.
             if (DeviceInfo.Platform == DevicePlatform.iOS)
             {
-                // The location text is inserted into the query as it stands.
-                await Launcher.OpenAsync($"http://maps.apple.com/?q={vm.Einsatz.Lage}");
+                // The location text is escaped into the query.
+                await Launcher.OpenAsync($"http://maps.apple.com/?q={Uri.EscapeDataString(vm.Einsatz.Lage)}");
             }
             else if (DeviceInfo.Platform == DevicePlatform.Android)
             {
                 // The "0,0" coordinates are a placeholder; the q parameter tells the map app what
                 // to search for.
-                await Launcher.OpenAsync($"geo:0,0?q={vm.Einsatz.Lage}");
+                await Launcher.OpenAsync($"geo:0,0?q={Uri.EscapeDataString(vm.Einsatz.Lage)}");
             }
         }
         else

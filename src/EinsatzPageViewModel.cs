@@ -30,6 +30,8 @@ namespace Cyronex.Volunteers.Phone
             {
                 einsatz = value;
                 NotifyPropertyChanged(nameof(Einsatz));
+                NotifyPropertyChanged(nameof(CheckInButtonText));
+                UpdateCheckIn();
             }
         }
 
@@ -73,9 +75,8 @@ namespace Cyronex.Volunteers.Phone
         }
 
         /// <summary>
-        /// Call this after Einsatz.Eingecheckt changes in place. The Einsatz setter only announces
-        /// Einsatz itself, so bindings to the derived check-in properties would otherwise stay
-        /// stale.
+        /// Call this after Einsatz.Eingecheckt changes in place; the Einsatz setter calls it for a
+        /// new Einsatz. Bindings to the derived check-in properties would otherwise stay stale.
         /// </summary>
         public void UpdateCheckIn()
         {

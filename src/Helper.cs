@@ -39,14 +39,14 @@ public static class Helper
     }
 
     /// <summary>
-    /// Reads saved settings from Preferences. Missing keys come back as empty strings, not null,
-    /// and VeranstaltungId stays null when no event id is stored.
+    /// Reads saved settings from Preferences (the password is kept in SecureStorage and read by
+    /// TryLogin). Missing keys come back as empty strings, not null, and VeranstaltungId stays null
+    /// when no event id is stored.
     /// </summary>
     public static LoginData GetLoginData()
     {
         LoginData loginData = new LoginData();
         loginData.Email = Preferences.Get("Email", "");
-        loginData.Password = Preferences.Get("Password", "");
         loginData.Language = GetLanguage();
 
         string veranstaltungId = Preferences.Get("VeranstaltungId", "");
@@ -88,6 +88,7 @@ public static class Helper
     {
         string loginResult = "";
         LoginData loginData = Helper.GetLoginData();
+        loginData.Password = await SecureStorage.Default.GetAsync("Password") ?? "";
         if (!string.IsNullOrEmpty(loginData.Email) & !string.IsNullOrEmpty(loginData.Password))
         {
 

@@ -3,7 +3,7 @@ using System;
 namespace Cyronex.Volunteers.Phone;
 
 /// <summary>
-/// Built from Preferences. Email and Password are empty strings, not null, when nothing is saved.
+/// Built from Preferences, the Password from SecureStorage. Email and Password are empty strings, not null, when nothing is saved.
 /// </summary>
 public class LoginData
 {

@@ -37,7 +37,8 @@ public partial class LoginPage : ContentPage
 				App.Benutzername = p.Name;
 
 				Preferences.Set("Email", vm.Email);
-				Preferences.Set("Password", vm.Password);
+				await SecureStorage.Default.SetAsync("Password", vm.Password);
+				Preferences.Remove("Password");
 
 				App.LoginInfo = new LoginInfo
 				{
@@ -82,8 +83,9 @@ public partial class LoginPage : ContentPage
 				vm.ErrorMessage = p.ErrorMessage;
 			}
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			vm.ErrorMessage = ex.Message;
 		}
 	}
 

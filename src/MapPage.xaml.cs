@@ -93,24 +93,31 @@ namespace Cyronex.Volunteers.Phone
         }
 
         /// <summary>
-        /// Returns null when geocoding finds no match for the address.
+        /// Returns null when geocoding finds no match for the address or fails (e.g. offline).
         /// </summary>
         public async Task<Location> GetLocation(string adress)
         {
-            var location = await Geocoding.Default.GetLocationsAsync(adress);
-            return location.FirstOrDefault();
+            try
+            {
+                var location = await Geocoding.Default.GetLocationsAsync(adress);
+                return location.FirstOrDefault();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
 
         public async Task<Microsoft.Maui.Controls.Maps.Map> GetMap(List<PinInfo> pins)
         {
-            // Centers the map on the first pin's address, so pin order decides the initial view.
+            // Centers the map on the first pin's address, so pin order decides the initial view; a
+            // pin whose address is not found is left out.
             if(pins.Count == 0) { return null; }
 
             var location = await GetLocation(pins[0].Adress);
 
-            MapSpan mapspan = new MapSpan(location, Degrees, Degrees);
-            var map = new Microsoft.Maui.Controls.Maps.Map(mapspan);
+            var map = location != null ? new Microsoft.Maui.Controls.Maps.Map(new MapSpan(location, Degrees, Degrees)) : new Microsoft.Maui.Controls.Maps.Map();
 
 
             foreach (PinInfo pinInfo in pins)
@@ -118,6 +125,8 @@ namespace Cyronex.Volunteers.Phone
                 // Each address is geocoded again, including the first, so every pin costs one
                 // lookup.
                 location = await GetLocation(pinInfo.Adress);
+                if (location == null)
+                    continue;
                 var pin = new Pin
                 {
                     Label = pinInfo.Label,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.Controls;
+using Cyronex.Volunteers.Phone.Resources;
 using Microsoft.Maui.Essentials;
 using System.Net.Http.Json;
 using Microsoft.Maui;
@@ -32,21 +33,28 @@ public partial class SchichtMessengerPage : ContentPage
 		vm.Chats = new ObservableCollection<SchichtChatItem>();
 
 		// The list is rebuilt on every appearance, so returning from a chat reloads all shift
-		// chats; if the call throws, the spinner stays up.
-		foreach (var item in await repository.GetSchichtChats())
+		// chats; if the call fails, the error is shown and the list stays empty.
+		try
 		{
-			vm.Chats.Add(new SchichtChatItem()
+			foreach (var item in await repository.GetSchichtChats())
 			{
-				Id = item.Id,
-				Beginn = item.Beginn,
-				Ende = item.Ende,
-				Venue = item.Venue,
-				Fachbereich = item.Fachbereich,
-				Jobtitel = item.Jobtitel,
-				Datum_Messenger = item.Datum_Messenger,
-				Anzahl = item.Anzahl,
-				Schichtleiter = item.Schichtleiter
-			});
+				vm.Chats.Add(new SchichtChatItem()
+				{
+					Id = item.Id,
+					Beginn = item.Beginn,
+					Ende = item.Ende,
+					Venue = item.Venue,
+					Fachbereich = item.Fachbereich,
+					Jobtitel = item.Jobtitel,
+					Datum_Messenger = item.Datum_Messenger,
+					Anzahl = item.Anzahl,
+					Schichtleiter = item.Schichtleiter
+				});
+			}
+		}
+		catch (Exception ex)
+		{
+			await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
 		}
 
 		BindingContext = vm;

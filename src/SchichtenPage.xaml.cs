@@ -1,3 +1,5 @@
+using Cyronex.Volunteers.Phone.Resources;
+
 namespace Cyronex.Volunteers.Phone;
 
 public partial class SchichtenPage : ContentPage
@@ -42,15 +44,26 @@ public partial class SchichtenPage : ContentPage
 	}
 
     /// <summary>
-    /// Hides the busy indicator once the call returns; it is never shown again, so later refreshes
-    /// run without it. If the repository call throws, the indicator and LastRefresh stay as they
-    /// were.
+    /// Shows the busy indicator while the call runs. If the repository call throws, the error is
+    /// shown and the list and LastRefresh stay as they were.
     /// </summary>
     private async Task<bool> Refresh(Guid volunteerId)
     {
         BusyIndicator.IsBusy = true;
+        BusyIndicator.IsVisible = true;
         var repo = new HttpVolunteerRepository();
-		var result = await repo.Einsaetze(volunteerId);
+		List<EinsatzHeader> result;
+		try
+		{
+			result = await repo.Einsaetze(volunteerId);
+		}
+		catch (Exception ex)
+		{
+			BusyIndicator.IsBusy = false;
+			BusyIndicator.IsVisible = false;
+			await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+			return false;
+		}
 
 		vm.Einsaetze = result;
 		BusyIndicator.IsBusy = false;

@@ -207,9 +207,11 @@ namespace Cyronex.Volunteers.Phone
                 Anmeldung = App.LoginInfo.Anmeldung
             };
   
-            // This dereferences Einsatz, which LoadData sets to null when there is no current
-            // assignment. The assignment data is loaded before the page is pushed, so the page
-            // first appears already filled.
+            // LoadData sets Einsatz to null when there is no current assignment: nothing to open.
+            // The assignment data is loaded before the page is pushed, so the page first appears
+            // already filled.
+            if (this.vm.Einsatz == null)
+                return;
             await vm.LoadData(this.vm.Einsatz.Id);
             page.vm = vm;
             page.BindingContext = vm;

@@ -7,6 +7,10 @@ namespace Microsoft.Maui.Controls.Maps;
 
 public class Map : View
 {
+    public Map()
+    {
+    }
+
     public Map(MapSpan region)
     {
         VisibleRegion = region;

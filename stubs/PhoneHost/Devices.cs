@@ -1,5 +1,5 @@
 // Stand-in for the phone's platform services that MAUI leaves unimplemented on plain net10.0
-// (preferences store, browser, launcher, dialer, SMS, e-mail, vibration, geocoding, device info, named font sizes).
+// (preferences store, secure storage, browser, launcher, dialer, SMS, e-mail, vibration, geocoding, device info, named font sizes).
 // What a phone would open or do is printed as a notice instead.
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
@@ -59,6 +59,29 @@ class FilePreferences : IPreferences
         try { return v.Deserialize<T>(); }
         catch (JsonException) { return defaultValue; }
     }
+}
+
+/// <summary>The phone's secure storage (a keystore on a device): kept beside the preferences, under their shared name "SecureStorage".</summary>
+class HostSecureStorage(IPreferences preferences) : ISecureStorage
+{
+    const string Shared = "SecureStorage";
+
+    public Task<string> GetAsync(string key) => Task.FromResult(preferences.Get<string>(key, null, Shared));
+
+    public Task SetAsync(string key, string value)
+    {
+        preferences.Set(key, value, Shared);
+        return Task.CompletedTask;
+    }
+
+    public bool Remove(string key)
+    {
+        bool found = preferences.ContainsKey(key, Shared);
+        preferences.Remove(key, Shared);
+        return found;
+    }
+
+    public void RemoveAll() => preferences.Clear(Shared);
 }
 
 class HostBrowser : IBrowser

@@ -57,7 +57,9 @@ public static partial class Phone
         DispatcherProvider.SetCurrent(ui);
         Call(typeof(MainThread), "SetCustomImplementation", new Func<bool>(() => ui.OnUiThread), new Action<Action>(a => ui.Dispatch(a)));
 
-        Call(typeof(Preferences), "SetDefault", new FilePreferences(preferencesFile));
+        var preferences = new FilePreferences(preferencesFile);
+        Call(typeof(Preferences), "SetDefault", preferences);
+        Call(typeof(SecureStorage), "SetDefault", new HostSecureStorage(preferences));
         Call(typeof(Browser), "SetDefault", new HostBrowser());
         Call(typeof(Launcher), "SetDefault", new HostLauncher());
         Call(typeof(PhoneDialer), "SetDefault", new HostPhoneDialer());

@@ -25,17 +25,27 @@ public class JobTests : PhoneTest
         Assert.Contains(shown, screen);
     }
 
-    // 2. Login form: e-mail and password open the event list; the stored device token is registered.
+    // 2. Login form: e-mail and password open the event list; the stored device token is registered, the
+    // password kept in the secure storage; an unreachable server shows its error.
     [Fact]
     public void Job02_login_form_opens_the_events_and_registers_the_device()
     {
         Start();
-        Preferences.Set("DeviceToken", "token-anna");
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
         var screen = LogIn("anna@example.org", "anna123");
+        Assert.IsType<LoginPage>(Current);
+        Assert.Contains("127.0.0.1:1", screen);
+
+        MauiProgram.ApiBaseUrl = server;
+        Preferences.Set("DeviceToken", "token-anna");
+        screen = Tap("Anmelden");
         Assert.IsType<EventsPage>(Current);
         Assert.Contains("Stadtfest Norlania", screen);
         Assert.Contains("Winterlauf Norlania", screen);
         Assert.Equal(("token-anna", global::Volunteers.Server.Devices.Android), Data.Notifications[Id("30000000-0000-0000-0000-000000000001")]);
+        Assert.False(Preferences.ContainsKey("Password"));
+        Assert.Equal("anna123", Run(() => SecureStorage.Default.GetAsync("Password")));
     }
 
     // 3. Language: English on the login form, then every text and the chat placeholder follow it.
@@ -97,7 +107,7 @@ public class JobTests : PhoneTest
         Assert.Contains(oldest, screen);
     }
 
-    // 7. Shift plan: own shifts from today, all with the switch, refresh, PDF link.
+    // 7. Shift plan: own shifts from today, all with the switch, refresh (offline: an alert, the list stays), PDF link.
     [Fact]
     public void Job07_shift_plan_lists_own_shifts_and_filters_by_day()
     {
@@ -113,11 +123,20 @@ public class JobTests : PhoneTest
         screen = Tap("Aktualisieren");
         Assert.DoesNotContain(tomorrow, screen);
 
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
+        screen = Tap("Aktualisieren");
+        Assert.Contains("127.0.0.1:1", screen);
+        screen = Do("answer Abbrechen");
+        Assert.Contains("10:00 - 14:00 Uhr Marktplatz", screen);
+        MauiProgram.ApiBaseUrl = server;
+
         Tap("Einsatzplan als PDF");
         Assert.Contains("browser opens https://shiftplanner.example/de/stadtfest-norlania/Einsatzplan/", LastNotice);
     }
 
-    // 8. Shift detail: self check-in in App mode, then its cancellation after the confirmation.
+    // 8. Shift detail: self check-in in App mode, then its cancellation after the confirmation; a refresh shows a
+    // check-in made elsewhere.
     [Fact]
     public void Job08_shift_detail_checks_in_and_cancels()
     {
@@ -133,6 +152,11 @@ public class JobTests : PhoneTest
         screen = Do("answer Ja");
         Assert.Contains("Du bist noch nicht eingecheckt.", screen);
         Assert.False(einsatz.Eingecheckt);
+
+        einsatz.Eingecheckt = true;
+        einsatz.CheckInDatum = DateTime.Today.AddHours(0.5);
+        screen = Tap("Aktualisieren");
+        Assert.Contains("Du hast heute um 00:30 Uhr eingecheckt.", screen);
     }
 
     // 9. Team page: the whole team; a member with a visible phone gets the menu (here: call).
@@ -151,7 +175,8 @@ public class JobTests : PhoneTest
         Assert.Equal("dialer calls +49 170 1000002", LastNotice);
     }
 
-    // 10. Venues map: one pin per venue address of the own shifts plus the Volunteer Center.
+    // 10. Venues map: one pin per venue address of the own shifts plus the Volunteer Center; an address
+    // that is not found gets no pin.
     [Fact]
     public void Job10_venues_map_pins_the_own_venues()
     {
@@ -160,6 +185,11 @@ public class JobTests : PhoneTest
         Tap("Kartenansicht der Venues");
         var pins = Find<Map>().Pins.Select(p => FormattableString.Invariant($"{p.Label} {p.Location.Latitude}")).ToList();
         Assert.Equal(new[] { "Marktplatz 48.1374", "Festzelt 48.1329", "Volunteer Center 48.1366" }, pins);
+
+        Do("back");
+        Data.Schichten.Where(s => s.Venue == "Festzelt").ToList().ForEach(s => s.Lage = "Nirgendwo 1");
+        Tap("Kartenansicht der Venues");
+        Assert.Equal(new[] { "Marktplatz", "Volunteer Center" }, Find<Map>().Pins.Select(p => p.Label));
     }
 
     // 11. Messenger list: the person's chats with their unread state; a tap opens the chat.
@@ -211,7 +241,8 @@ public class JobTests : PhoneTest
         var screen = Menu("Logout");
         Assert.IsType<LoginPage>(Current);
         Assert.Contains("Anmeldung am System", screen);
-        Assert.Equal("", Preferences.Get("Email", "") + Preferences.Get("Password", "") + Preferences.Get("VeranstaltungId", ""));
+        Assert.Equal("", Preferences.Get("Email", "") + Preferences.Get("VeranstaltungId", ""));
+        Assert.Null(Run(() => SecureStorage.Default.GetAsync("Password")));
     }
 
     // 15. Organiser start page: event, name, top news; switch to the volunteer profile when both roles.
@@ -247,16 +278,29 @@ public class JobTests : PhoneTest
         Assert.Equal(Colors.Green, vm.Volunteers.Single(v => v.Vorname == "Carla").CheckInColor);
     }
 
-    // 17. Shift chats: the event's shift chats -> the shift chat.
+    // 17. Shift chats: the event's shift chats -> the shift chat, a center message in it under its sender's
+    // name; offline the list shows the error.
     [Fact]
     public void Job17_shift_chats_list_and_open()
     {
         Start("olga", Stadtfest, "User");
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
         var screen = Do("tab schichtmessenger");
+        Assert.Contains("127.0.0.1:1", screen);
+        Do("answer Abbrechen");
+
+        MauiProgram.ApiBaseUrl = server;
+        var shiftMessage = Data.Messages.First(m => m.Text == "Bitte die Getränkebons mitbringen.");
+        Data.Messages.Add(new global::Volunteers.Server.MessageRec { Id = Guid.NewGuid(), Typ = global::Volunteers.Server.MessageTyp.Schicht, VeranstaltungId = Id(Stadtfest),
+            EmpfaengerId = shiftMessage.EmpfaengerId, Datum = DateTime.Now, Text = "Die Bons liegen im Volunteer Center.", Absendername = "Volunteer Center" });
+        Do("tab adminstart");
+        screen = Do("tab schichtmessenger");
         Assert.Contains("Olympiahalle", screen);
         screen = Tap("Marktplatz");
         Assert.IsType<ChatPage>(Current);
         Assert.Contains("Bitte die Getränkebons mitbringen.", screen);
+        Assert.Contains("Die Bons liegen im Volunteer Center.", screen);
     }
 
     // 18. QR check-in: start, scan, result.
@@ -274,7 +318,7 @@ public class JobTests : PhoneTest
         Assert.True(Data.Einsaetze.Single(e => e.Id == Id("70000000-0000-0000-0000-000000000008")).Eingecheckt);
     }
 
-    // 19. Group chat: the group's messages, send.
+    // 19. Group chat: the group's messages, send; offline the send shows its failure.
     [Fact]
     public void Job19_group_chat_shows_and_sends_messages()
     {
@@ -288,5 +332,12 @@ public class JobTests : PhoneTest
         screen = Tap("➤");
         Assert.Contains("Danke an alle!", screen);
         Assert.Contains(Data.Messages, m => m.Text == "Danke an alle!" && m.EmpfaengerId == Id("60000000-0000-0000-0000-000000000002"));
+
+        Offline();
+        Type("Schreibe eine Nachricht...", "Noch da?");
+        screen = Tap("➤");
+        Assert.Contains("Senden fehlgeschlagen.", screen);
+        screen = Do("answer OK");
+        Assert.Contains("Danke an alle!", screen);
     }
 }

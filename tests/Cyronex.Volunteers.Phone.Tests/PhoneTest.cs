@@ -38,7 +38,7 @@ public abstract class PhoneTest : IDisposable
         if (user != null)
         {
             Preferences.Set("Email", $"{user}@example.org");
-            Preferences.Set("Password", $"{user}123");
+            SecureStorage.Default.SetAsync("Password", $"{user}123").Wait();
             Preferences.Set("VeranstaltungId", veranstaltungId);
             Preferences.Set("Access", access);
         }
@@ -71,6 +71,9 @@ public abstract class PhoneTest : IDisposable
     }
 
     protected static Guid Id(string id) => Guid.Parse(id);
+
+    /// <summary>Points the app at a port where no server listens, as when the phone is offline.</summary>
+    protected static void Offline() => MauiProgram.ApiBaseUrl = "http://127.0.0.1:1";
 
     protected static string Screen => Host.Screen();
 

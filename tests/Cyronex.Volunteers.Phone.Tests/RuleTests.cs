@@ -26,7 +26,7 @@ public class RuleTests : PhoneTest
         if (user != null)
         {
             Preferences.Set("Email", $"{user}@example.org");
-            Preferences.Set("Password", password);
+            SecureStorage.Default.SetAsync("Password", password).Wait();
             Preferences.Set("Access", access);
         }
         if (eventId != null)
@@ -288,7 +288,7 @@ public class RuleTests : PhoneTest
         Start("anna");
         Tap("10:00 - 14:00 Uhr");
         Tap("Maps-App");
-        Assert.Equal("launcher opens geo:0,0?q=Marienplatz 1, 80331 München", LastNotice);
+        Assert.Equal("launcher opens geo:0,0?q=Marienplatz 1%2C 80331 München", LastNotice);
         var screen = Tap("Messenger");
         Assert.Equal($"Schicht {DateTime.Today:dd.MM.} 10:00 Marktplatz", ((ChatPage)Current).vm.Titel);
         Assert.Contains("Bitte die Getränkebons mitbringen.", screen);

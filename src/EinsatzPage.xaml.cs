@@ -409,13 +409,27 @@ public partial class EinsatzPage : ContentPage
 
     private async void mnuRefresh(object sender, EventArgs e)
     {
-        await vm.LoadData(vm.Einsatz.Id);
+        try
+        {
+            await vm.LoadData(vm.Einsatz.Id);
+        }
+        catch (Exception eX)
+        {
+            await DisplayAlert(AppResources.Hinweis, eX.Message, AppResources.Abbrechen);
+        }
     }
 
     private async void RefreshView_Refreshing(object sender, EventArgs e)
     {
         vm.IsRefreshing = true;
-        await vm.LoadData(vm.Einsatz.Id);
+        try
+        {
+            await vm.LoadData(vm.Einsatz.Id);
+        }
+        catch (Exception eX)
+        {
+            await DisplayAlert(AppResources.Hinweis, eX.Message, AppResources.Abbrechen);
+        }
         vm.IsRefreshing = false;
 
     }

@@ -9,15 +9,22 @@ namespace Cyronex.Volunteers.Phone
     {
         /// <summary>
         /// Checks the assignment in (true) or cancels its check-in (false). True when the server
-        /// stored it.
+        /// stored it; false also when the server cannot be reached.
         /// </summary>
         public async Task<bool> Checkin(Guid einsatzId, bool eingecheckt)
         {
             CheckInRequest request = new CheckInRequest() { EinsatzId = einsatzId, Eingecheckt = eingecheckt };
-            HttpResponseMessage response = await client.PostAsJsonAsync(
-                    "rpc/Erfassung/Checkin", request);
+            try
+            {
+                HttpResponseMessage response = await client.PostAsJsonAsync(
+                        "rpc/Erfassung/Checkin", request);
 
-            return response.IsSuccessStatusCode;
+                return response.IsSuccessStatusCode;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Maps;
+using Cyronex.Volunteers.Phone.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,7 +67,15 @@ namespace Cyronex.Volunteers.Phone
         async Task<bool> Refresh()
         {
             HttpVolunteerRepository repo = new HttpVolunteerRepository();
-            vm.Einsaetze = await repo.Einsaetze(App.LoginInfo.Anmeldung.VolunteerId);
+            try
+            {
+                vm.Einsaetze = await repo.Einsaetze(App.LoginInfo.Anmeldung.VolunteerId);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+                return false;
+            }
             Pins.Clear();
             List<string> temp = new List<string>();
             foreach (EinsatzHeader header in vm.Einsaetze)

@@ -94,7 +94,15 @@ public partial class SchichtenPage : ContentPage
                 Veranstaltungstermin = App.LoginInfo.Anmeldung.Termin,
                 Anmeldung = App.LoginInfo.Anmeldung
             };
-            await vm.LoadData(item.Id);
+            try
+            {
+                await vm.LoadData(item.Id);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+                return;
+            }
 
 
             page.vm = vm;

@@ -3,6 +3,7 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
 using Cyronex.Volunteers.Phone.Models;
+using Cyronex.Volunteers.Phone.Resources;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -82,9 +83,18 @@ namespace Cyronex.Volunteers.Phone
         public async Task<bool> LoadData(Guid volunteerId)
         {
             HttpVolunteerRepository repository = new HttpVolunteerRepository();
-            StartseiteDto dto = await repository.GetStartseiteDto(volunteerId);
-            // A null DTO leaves the page state as it was, including LastRefresh. The next
-            // appearance then retries the load, and the method returns false.
+            StartseiteDto dto = null;
+            try
+            {
+                dto = await repository.GetStartseiteDto(volunteerId);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+            }
+            // A null DTO (also when the server cannot be reached) leaves the page state as it was,
+            // including LastRefresh. The next appearance then retries the load, and the method
+            // returns false.
             if (dto != null)
             {
                 vm.Anmeldung.Fachbereich = dto.Fachbereich;
@@ -128,8 +138,7 @@ namespace Cyronex.Volunteers.Phone
 
         private async void RefreshView_Refreshing(object sender, EventArgs e)
         {
-            // IsRefreshing is set back to false even when LoadData returns false. It is not reset
-            // if LoadData throws.
+            // IsRefreshing is set back to false even when LoadData returns false.
             vm.IsRefreshing = true;
             var volunteerId = App.LoginInfo.Anmeldung.VolunteerId;
             await LoadData(volunteerId);
@@ -212,7 +221,15 @@ namespace Cyronex.Volunteers.Phone
             // already filled.
             if (this.vm.Einsatz == null)
                 return;
-            await vm.LoadData(this.vm.Einsatz.Id);
+            try
+            {
+                await vm.LoadData(this.vm.Einsatz.Id);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+                return;
+            }
             page.vm = vm;
             page.BindingContext = vm;
             await Navigation.PushAsync(page);

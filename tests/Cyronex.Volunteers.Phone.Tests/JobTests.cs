@@ -82,6 +82,7 @@ public class JobTests : PhoneTest
     }
 
     // 5. Volunteer start page: name, status, department, unread messages, today's shift, news; the shift card opens it.
+    // Offline, a refresh and the shift card show the error and the page stays.
     [Fact]
     public void Job05_start_page_shows_the_volunteer_and_opens_the_current_shift()
     {
@@ -90,6 +91,16 @@ public class JobTests : PhoneTest
             "10:00 - 14:00 Uhr", "Wetterwarnung", "Shirt-Ausgabe" })
             Assert.Contains(text, screen);
         Assert.DoesNotContain("Volunteers einchecken", screen);
+
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
+        foreach (var command in new[] { "refresh", $"tap {Number("10:00 - 14:00 Uhr")}" })
+        {
+            Assert.Contains("127.0.0.1:1", Do(command));
+            Assert.Contains("Du hast heute einen Einsatz.", Do("answer Abbrechen"));
+            Assert.IsType<VolunteerPage>(Current);
+        }
+        MauiProgram.ApiBaseUrl = server;
         screen = Tap("10:00 - 14:00 Uhr");
         Assert.IsType<EinsatzPage>(Current);
         Assert.Contains("Marktplatz", screen);
@@ -129,6 +140,9 @@ public class JobTests : PhoneTest
         Assert.Contains("127.0.0.1:1", screen);
         screen = Do("answer Abbrechen");
         Assert.Contains("10:00 - 14:00 Uhr Marktplatz", screen);
+        Assert.Contains("127.0.0.1:1", Tap("10:00 - 14:00 Uhr Marktplatz"));
+        Do("answer Abbrechen");
+        Assert.IsType<SchichtenPage>(Current);
         MauiProgram.ApiBaseUrl = server;
 
         Tap("Einsatzplan als PDF");
@@ -136,12 +150,19 @@ public class JobTests : PhoneTest
     }
 
     // 8. Shift detail: self check-in in App mode, then its cancellation after the confirmation; a refresh shows a
-    // check-in made elsewhere.
+    // check-in made elsewhere. Offline, a check-in changes nothing and a refresh shows the error.
     [Fact]
     public void Job08_shift_detail_checks_in_and_cancels()
     {
         Start("anna");
         Tap("10:00 - 14:00 Uhr");
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
+        Assert.Contains("Du bist noch nicht eingecheckt.", Tap("Check In"));
+        Assert.Contains("127.0.0.1:1", Tap("Aktualisieren"));
+        Do("answer Abbrechen");
+        MauiProgram.ApiBaseUrl = server;
+
         var screen = Tap("Check In");
         Assert.Matches(@"Du hast heute um \d\d:\d\d Uhr eingecheckt\.", screen);
         var einsatz = Data.Einsaetze.Single(e => e.Id == Id("70000000-0000-0000-0000-000000000004"));
@@ -176,7 +197,7 @@ public class JobTests : PhoneTest
     }
 
     // 10. Venues map: one pin per venue address of the own shifts plus the Volunteer Center; an address
-    // that is not found gets no pin.
+    // that is not found gets no pin; offline the map shows the error.
     [Fact]
     public void Job10_venues_map_pins_the_own_venues()
     {
@@ -190,6 +211,10 @@ public class JobTests : PhoneTest
         Data.Schichten.Where(s => s.Venue == "Festzelt").ToList().ForEach(s => s.Lage = "Nirgendwo 1");
         Tap("Kartenansicht der Venues");
         Assert.Equal(new[] { "Marktplatz", "Volunteer Center" }, Find<Map>().Pins.Select(p => p.Label));
+
+        Do("back");
+        Offline();
+        Assert.Contains("127.0.0.1:1", Tap("Kartenansicht der Venues"));
     }
 
     // 11. Messenger list: the person's chats with their unread state; a tap opens the chat.

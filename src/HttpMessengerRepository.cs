@@ -79,14 +79,22 @@ namespace Cyronex.Volunteers.Phone
         }
 
         /// <summary>
-        /// Marks the chat's messages as read by request.VolunteerId.
+        /// Marks the chat's messages as read by request.VolunteerId; false when the server did not
+        /// store it or cannot be reached.
         /// </summary>
         public async Task<bool> Reset(ChatResetRequest request)
         {
-            HttpResponseMessage response = await client.PostAsJsonAsync(
-                    "rpc/Messenger/Reset", request);
+            try
+            {
+                HttpResponseMessage response = await client.PostAsJsonAsync(
+                        "rpc/Messenger/Reset", request);
 
-            return response.IsSuccessStatusCode;
+                return response.IsSuccessStatusCode;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }

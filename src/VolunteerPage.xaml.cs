@@ -261,7 +261,15 @@ namespace Cyronex.Volunteers.Phone
             NewsViewModel vm = new NewsViewModel();
             page.vm = vm;
             page.BindingContext = vm;
-            await page.LoadData(App.LoginInfo.Anmeldung.VolunteerId);
+            try
+            {
+                await page.LoadData(App.LoginInfo.Anmeldung.VolunteerId);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
+                return;
+            }
             await Navigation.PushAsync(page);
         }
 

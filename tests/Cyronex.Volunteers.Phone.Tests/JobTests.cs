@@ -82,7 +82,7 @@ public class JobTests : PhoneTest
     }
 
     // 5. Volunteer start page: name, status, department, unread messages, today's shift, news; the shift card opens it.
-    // Offline, a refresh and the shift card show the error and the page stays.
+    // Offline, a refresh, the shift card and "Alle News" show the error and the page stays.
     [Fact]
     public void Job05_start_page_shows_the_volunteer_and_opens_the_current_shift()
     {
@@ -94,7 +94,7 @@ public class JobTests : PhoneTest
 
         var server = MauiProgram.ApiBaseUrl;
         Offline();
-        foreach (var command in new[] { "refresh", $"tap {Number("10:00 - 14:00 Uhr")}" })
+        foreach (var command in new[] { "refresh", $"tap {Number("10:00 - 14:00 Uhr")}", $"tap {Number("Alle News")}" })
         {
             Assert.Contains("127.0.0.1:1", Do(command));
             Assert.Contains("Du hast heute einen Einsatz.", Do("answer Abbrechen"));
@@ -231,11 +231,17 @@ public class JobTests : PhoneTest
         Assert.Contains("Treffpunkt ist heute am Brunnen.", screen);
     }
 
-    // 12. Chat: history with day separators, sending, unread count reset.
+    // 12. Chat: history with day separators, sending, unread count reset; offline it opens all the same.
     [Fact]
     public void Job12_chat_shows_the_history_and_sends()
     {
         Start("anna");
+        var server = MauiProgram.ApiBaseUrl;
+        Offline();
+        Tap("Volunteer Center Chat");
+        Do("back");
+        MauiProgram.ApiBaseUrl = server;
+
         var screen = Tap("Volunteer Center Chat");
         Assert.Contains(DateTime.Today.AddDays(-2).ToString("dddd, dd.MM.yyyy"), screen);
         Assert.Contains("Danke! Wo bekomme ich mein Shirt?", screen);

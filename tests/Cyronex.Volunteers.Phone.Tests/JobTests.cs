@@ -31,13 +31,12 @@ public class JobTests : PhoneTest
     public void Job02_login_form_opens_the_events_and_registers_the_device()
     {
         Start();
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         var screen = LogIn("anna@example.org", "anna123");
         Assert.IsType<LoginPage>(Current);
         Assert.Contains("127.0.0.1:1", screen);
 
-        MauiProgram.ApiBaseUrl = server;
+        Online();
         Preferences.Set("DeviceToken", "token-anna");
         screen = Tap("Anmelden");
         Assert.IsType<EventsPage>(Current);
@@ -92,7 +91,6 @@ public class JobTests : PhoneTest
             Assert.Contains(text, screen);
         Assert.DoesNotContain("Volunteers einchecken", screen);
 
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         foreach (var command in new[] { "refresh", $"tap {Number("10:00 - 14:00 Uhr")}", $"tap {Number("Alle News")}" })
         {
@@ -100,7 +98,7 @@ public class JobTests : PhoneTest
             Assert.Contains("Du hast heute einen Einsatz.", Do("answer Abbrechen"));
             Assert.IsType<VolunteerPage>(Current);
         }
-        MauiProgram.ApiBaseUrl = server;
+        Online();
         screen = Tap("10:00 - 14:00 Uhr");
         Assert.IsType<EinsatzPage>(Current);
         Assert.Contains("Marktplatz", screen);
@@ -134,7 +132,6 @@ public class JobTests : PhoneTest
         screen = Tap("Aktualisieren");
         Assert.DoesNotContain(tomorrow, screen);
 
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         screen = Tap("Aktualisieren");
         Assert.Contains("127.0.0.1:1", screen);
@@ -143,7 +140,7 @@ public class JobTests : PhoneTest
         Assert.Contains("127.0.0.1:1", Tap("10:00 - 14:00 Uhr Marktplatz"));
         Do("answer Abbrechen");
         Assert.IsType<SchichtenPage>(Current);
-        MauiProgram.ApiBaseUrl = server;
+        Online();
 
         Tap("Einsatzplan als PDF");
         Assert.Contains("browser opens https://shiftplanner.example/de/stadtfest-norlania/Einsatzplan/", LastNotice);
@@ -156,12 +153,11 @@ public class JobTests : PhoneTest
     {
         Start("anna");
         Tap("10:00 - 14:00 Uhr");
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         Assert.Contains("Du bist noch nicht eingecheckt.", Tap("Check In"));
         Assert.Contains("127.0.0.1:1", Tap("Aktualisieren"));
         Do("answer Abbrechen");
-        MauiProgram.ApiBaseUrl = server;
+        Online();
 
         var screen = Tap("Check In");
         Assert.Matches(@"Du hast heute um \d\d:\d\d Uhr eingecheckt\.", screen);
@@ -236,11 +232,10 @@ public class JobTests : PhoneTest
     public void Job12_chat_shows_the_history_and_sends()
     {
         Start("anna");
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         Tap("Volunteer Center Chat");
         Do("back");
-        MauiProgram.ApiBaseUrl = server;
+        Online();
 
         var screen = Tap("Volunteer Center Chat");
         Assert.Contains(DateTime.Today.AddDays(-2).ToString("dddd, dd.MM.yyyy"), screen);
@@ -315,13 +310,12 @@ public class JobTests : PhoneTest
     public void Job17_shift_chats_list_and_open()
     {
         Start("olga", Stadtfest, "User");
-        var server = MauiProgram.ApiBaseUrl;
         Offline();
         var screen = Do("tab schichtmessenger");
         Assert.Contains("127.0.0.1:1", screen);
         Do("answer Abbrechen");
 
-        MauiProgram.ApiBaseUrl = server;
+        Online();
         var shiftMessage = Data.Messages.First(m => m.Text == "Bitte die Getränkebons mitbringen.");
         Data.Messages.Add(new global::Volunteers.Server.MessageRec { Id = Guid.NewGuid(), Typ = global::Volunteers.Server.MessageTyp.Schicht, VeranstaltungId = Id(Stadtfest),
             EmpfaengerId = shiftMessage.EmpfaengerId, Datum = DateTime.Now, Text = "Die Bons liegen im Volunteer Center.", Absendername = "Volunteer Center" });

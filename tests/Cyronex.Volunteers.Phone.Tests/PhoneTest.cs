@@ -21,7 +21,7 @@ public abstract class PhoneTest : IDisposable
     protected PhoneTest()
     {
         server = global::Volunteers.Server.Program.Start("http://127.0.0.1:0");
-        MauiProgram.ApiBaseUrl = server.Urls.First().TrimEnd('/');
+        Online();
         App.LoginInfo = null;
     }
 
@@ -74,6 +74,9 @@ public abstract class PhoneTest : IDisposable
 
     /// <summary>Points the app at a port where no server listens, as when the phone is offline.</summary>
     protected static void Offline() => MauiProgram.ApiBaseUrl = "http://127.0.0.1:1";
+
+    /// <summary>Points the app at this test's backend again.</summary>
+    protected void Online() => MauiProgram.ApiBaseUrl = server.Urls.First().TrimEnd('/');
 
     protected static string Screen => Host.Screen();
 

@@ -19,8 +19,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                LoginResponseDto obj = await response.Content.ReadFromJsonAsync<LoginResponseDto>();
-                return obj;
+                return await response.Content.ReadFromJsonAsync<LoginResponseDto>();
             }
             return null;
         }
@@ -32,8 +31,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Eventzugriff> idList = await response.Content.ReadFromJsonAsync<List<Eventzugriff>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Eventzugriff>>();
             }
             return null;
         }

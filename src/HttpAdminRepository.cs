@@ -14,8 +14,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<SchichtHeader> idList = await response.Content.ReadFromJsonAsync<List<SchichtHeader>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<SchichtHeader>>();
             }
             return null;
         }
@@ -30,8 +29,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<SchichtChatItem> idList = await response.Content.ReadFromJsonAsync<List<SchichtChatItem>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<SchichtChatItem>>();
             }
             return null;
         }

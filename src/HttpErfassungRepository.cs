@@ -40,8 +40,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                CheckInResponse obj = await response.Content.ReadFromJsonAsync<CheckInResponse>();
-                return obj;
+                return await response.Content.ReadFromJsonAsync<CheckInResponse>();
             }
             return null;
         }

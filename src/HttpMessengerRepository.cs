@@ -15,8 +15,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
             }
             return null;
         }
@@ -28,8 +27,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
             }
             return null;
         }
@@ -41,8 +39,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Volunteermessage> idList = await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Volunteermessage>>();
             }
             return null;
         }
@@ -59,8 +56,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<ChatInfoDto> idList = await response.Content.ReadFromJsonAsync<List<ChatInfoDto>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<ChatInfoDto>>();
             }
             return null;
         }

@@ -16,8 +16,8 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<NewsDto> obj = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
-                return ToNews(obj, lang);
+                List<NewsDto> dtos = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
+                return ToNews(dtos, lang);
             }
             return null;
         }
@@ -29,8 +29,8 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<NewsDto> obj = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
-                return ToNews(obj, lang);
+                List<NewsDto> dtos = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
+                return ToNews(dtos, lang);
             }
             return null;
         }
@@ -39,28 +39,28 @@ namespace Cyronex.Volunteers.Phone
         /// A code starting with "de" picks the German fields, every other one the English ones;
         /// items without text in that language are dropped.
         /// </summary>
-        private static List<Models.News> ToNews(List<NewsDto> obj, string lang)
+        private static List<Models.News> ToNews(List<NewsDto> dtos, string lang)
         {
-            List<Models.News> idList = new List<Models.News>();
-            foreach (NewsDto item in obj)
+            List<Models.News> newsList = new List<Models.News>();
+            foreach (NewsDto dto in dtos)
             {
-                Models.News n = new Models.News() { Id = item.Id, Datum = item.Datum, Context = item.Context, Absendername = item.Absendername };
+                Models.News news = new Models.News() { Id = dto.Id, Datum = dto.Datum, Context = dto.Context, Absendername = dto.Absendername };
                 if (lang.StartsWith("de"))
                 {
-                    n.Titel = item.Titel;
-                    n.Text = item.Text;
+                    news.Titel = dto.Titel;
+                    news.Text = dto.Text;
                 }
                 else
                 {
-                    n.Titel = item.Titel_en;
-                    n.Text = item.Text_en;
+                    news.Titel = dto.Titel_en;
+                    news.Text = dto.Text_en;
                 }
-                if (!String.IsNullOrEmpty(n.Text))
+                if (!String.IsNullOrEmpty(news.Text))
                 {
-                    idList.Add(n);
+                    newsList.Add(news);
                 }
             }
-            return idList;
+            return newsList;
         }
     }
 }

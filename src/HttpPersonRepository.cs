@@ -14,8 +14,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Anmeldung> idList = await response.Content.ReadFromJsonAsync<List<Anmeldung>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Anmeldung>>();
             }
             return null;
         }

@@ -20,8 +20,7 @@ namespace Cyronex.Volunteers.Phone
             {
                 // The body is parsed as JSON, so a malformed body throws instead of returning
                 // null.
-                List<EinsatzHeader>? idList = await response.Content.ReadFromJsonAsync<List<EinsatzHeader>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<EinsatzHeader>>();
             }
             return null;
         }
@@ -33,8 +32,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                Einsatz? obj = await response.Content.ReadFromJsonAsync<Einsatz>();
-                return obj;
+                return await response.Content.ReadFromJsonAsync<Einsatz>();
             }
             return null;
         }
@@ -49,8 +47,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                List<Volunteer>? idList = await response.Content.ReadFromJsonAsync<List<Volunteer>>();
-                return idList;
+                return await response.Content.ReadFromJsonAsync<List<Volunteer>>();
             }
             return null;
         }
@@ -62,8 +59,7 @@ namespace Cyronex.Volunteers.Phone
 
             if (response.IsSuccessStatusCode)
             {
-                StartseiteDto? obj = await response.Content.ReadFromJsonAsync<StartseiteDto>();
-                return obj;
+                return await response.Content.ReadFromJsonAsync<StartseiteDto>();
             }
             return null;
         }
@@ -74,7 +70,7 @@ namespace Cyronex.Volunteers.Phone
         /// </summary>
         public async Task<List<Models.News>?> GetTopNews(Guid volunteerId, string lang)
         {
-            List<Models.News> idList = new List<Models.News>();
+            List<Models.News> newsList = new List<Models.News>();
             try
             {
                 HttpResponseMessage response = await client.GetAsync(
@@ -82,36 +78,36 @@ namespace Cyronex.Volunteers.Phone
 
                 if (response.IsSuccessStatusCode)
                 {
-                    List<NewsDto>? obj = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
-                    foreach (NewsDto item in obj)
+                    List<NewsDto>? dtos = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
+                    foreach (NewsDto dto in dtos)
                     {
-                        Models.News n = new Models.News() { Id = item.Id, Datum = item.Datum, Context = item.Context, Absendername = item.Absendername };
+                        Models.News news = new Models.News() { Id = dto.Id, Datum = dto.Datum, Context = dto.Context, Absendername = dto.Absendername };
                         // Only a code starting with "de" picks the German fields; every other
                         // language, e.g. "fr", gets the English ones.
                         if (lang.StartsWith("de"))
                         {
-                            n.Titel = item.Titel;
-                            n.Text = item.Text;
+                            news.Titel = dto.Titel;
+                            news.Text = dto.Text;
                         }
                         else
                         {
-                            n.Titel = item.Titel_en;
-                            n.Text = item.Text_en;
+                            news.Titel = dto.Titel_en;
+                            news.Text = dto.Text_en;
                         }
                         // Items with no text in the chosen language are dropped, so the result can
                         // be shorter than the server list.
-                        if (!String.IsNullOrEmpty(n.Text))
+                        if (!String.IsNullOrEmpty(news.Text))
                         {
-                            idList.Add(n);
+                            newsList.Add(news);
                         }
                     }
-                    return idList;
+                    return newsList;
                 }
             }
             catch (Exception)
             {
             }
-            return idList;
+            return newsList;
         }
 
         /// <summary>
@@ -120,34 +116,34 @@ namespace Cyronex.Volunteers.Phone
         /// </summary>
         public async Task<List<Models.News>?> GetNews(Guid volunteerId, string lang)
         {
-            List<Models.News> idList = new List<Models.News>();
+            List<Models.News> newsList = new List<Models.News>();
             HttpResponseMessage response = await client.GetAsync(
                  $"rpc/News/GetData/{volunteerId}");
 
             if (response.IsSuccessStatusCode)
             {
-                List<NewsDto>? obj = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
-                foreach (NewsDto item in obj)
+                List<NewsDto>? dtos = await response.Content.ReadFromJsonAsync<List<NewsDto>>();
+                foreach (NewsDto dto in dtos)
                 {
-                    Models.News n = new Models.News() { Id = item.Id, Datum = item.Datum, Context = item.Context, Absendername = item.Absendername };
+                    Models.News news = new Models.News() { Id = dto.Id, Datum = dto.Datum, Context = dto.Context, Absendername = dto.Absendername };
                     // "de-AT" also matches, because only the prefix is compared.
                     if (lang.StartsWith("de"))
                     {
-                        n.Titel = item.Titel;
-                        n.Text = item.Text;
+                        news.Titel = dto.Titel;
+                        news.Text = dto.Text;
                     }
                     else
                     {
-                        n.Titel = item.Titel_en;
-                        n.Text = item.Text_en;
+                        news.Titel = dto.Titel_en;
+                        news.Text = dto.Text_en;
                     }
                     // Empty text filters the item out even when its title is set.
-                    if (!String.IsNullOrEmpty(n.Text))
+                    if (!String.IsNullOrEmpty(news.Text))
                     {
-                        idList.Add(n);
+                        newsList.Add(news);
                     }
                 }
-                return idList;
+                return newsList;
             }
             return null;
         }

@@ -245,16 +245,16 @@ public partial class AdminChatPage : ContentPage
         // The list is rebuilt from scratch on every load, so messages are never duplicated when
         // loading runs again after sending, on appearing or on load.
         _messages.Clear();
-        foreach (var x in wrapper.Nachrichten)
+        foreach (var nachricht in wrapper.Nachrichten)
         {
             // An unparsable or missing timestamp becomes DateTime.MinValue instead of throwing, so
             // one bad message does not stop the list from loading.
-            var timestamp = DateTime.TryParse(x.Zeitstempel, out var dt) ? dt : DateTime.MinValue;
+            var timestamp = DateTime.TryParse(nachricht.Zeitstempel, out var dt) ? dt : DateTime.MinValue;
 
             _messages.Add(new TextMessage
             {
-                Author = x.Author.Id == _adminEmail ? _user : new Author { Name = x.Author.Id },
-                Text = x.Content,
+                Author = nachricht.Author.Id == _adminEmail ? _user : new Author { Name = nachricht.Author.Id },
+                Text = nachricht.Content,
                 Data = timestamp
             });
         }

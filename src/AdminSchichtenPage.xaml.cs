@@ -40,12 +40,12 @@ public partial class AdminSchichtenPage : ContentPage
 	{
 		if (vm.SelectedItem != null)
 		{
-			SchichtHeader shiza = vm.SelectedItem;
+			SchichtHeader schicht = vm.SelectedItem;
 			
 			AdminSchichtPage page = new AdminSchichtPage();
 			AdminSchichtViewModel vmSchicht = new AdminSchichtViewModel();
-			vmSchicht.SchichtId = shiza.Id;
-			vmSchicht.Schicht = shiza;
+			vmSchicht.SchichtId = schicht.Id;
+			vmSchicht.Schicht = schicht;
 			await vmSchicht.LoadData();
 			
 			page.vm = vmSchicht;

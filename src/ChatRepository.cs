@@ -54,15 +54,15 @@ namespace Cyronex.Volunteers.Phone
             chat.Volunteer = new Author()
             {
                 Name = volunteerName,
-                Avatar = (ImageSource)string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
+                Avatar = string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
             };
             chat.Benutzer = new Dictionary<string, Author>();
 
             HttpMessengerRepository repo = new HttpMessengerRepository();
             var data = await repo.GetDataCenter(volunteerId);
-            // counter starts at DateTime.MinValue, so the first message always gets a day marker.
+            // lastMarkerDate starts at DateTime.MinValue, so the first message always gets a day marker.
             // The loop assumes the data arrives in ascending date order.
-            DateTime counter = new DateTime();
+            DateTime lastMarkerDate = new DateTime();
 
             foreach (Volunteermessage message in data)
             {
@@ -78,10 +78,10 @@ namespace Cyronex.Volunteers.Phone
 
                 // A day marker is added whenever the date moves forward. For example, messages on
                 // 3rd, 3rd and 5th give markers before the first and the third.
-                if (message.Datum.Date > counter.Date)
+                if (message.Datum.Date > lastMarkerDate.Date)
                 {
                     chat.Messages.Add(new Message { IsTimeBreak= true, Datum=message.Datum.Date });
-                    counter = message.Datum;
+                    lastMarkerDate = message.Datum;
                 }
 
                 chat.Messages.Add(new Message()
@@ -94,7 +94,7 @@ namespace Cyronex.Volunteers.Phone
 
             // A marker for today is added when there are no messages today, including when there
             // are no messages at all, so new messages appear under today's heading.
-            if (counter.Date < DateTime.Today.Date)
+            if (lastMarkerDate.Date < DateTime.Today.Date)
             {
                 chat.Messages.Add(new Message { IsTimeBreak = true, Datum = DateTime.Today.Date });
             }
@@ -120,14 +120,14 @@ namespace Cyronex.Volunteers.Phone
 
             HttpMessengerRepository repo = new HttpMessengerRepository();
             var data = await repo.GetDataCenter(volunteerId);
-            DateTime counter = new DateTime();
+            DateTime lastMarkerDate = new DateTime();
 
             foreach (Volunteermessage message in data)
             {
-                if (message.Datum.Date > counter.Date)
+                if (message.Datum.Date > lastMarkerDate.Date)
                 {
                     chat.Messages.Add(new Message { IsTimeBreak = true, Datum = message.Datum.Date });
-                    counter = message.Datum;
+                    lastMarkerDate = message.Datum;
                 }
 
                 chat.Messages.Add(new Message()
@@ -138,7 +138,7 @@ namespace Cyronex.Volunteers.Phone
                 });
             }
 
-            if (counter.Date < DateTime.Today.Date)
+            if (lastMarkerDate.Date < DateTime.Today.Date)
             {
                 chat.Messages.Add(new Message { IsTimeBreak = true, Datum = DateTime.Today.Date });
             }
@@ -152,25 +152,25 @@ namespace Cyronex.Volunteers.Phone
             chat.Volunteer = new Author()
             {
                 Name = volunteerName,
-                Avatar = (ImageSource)string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
+                Avatar = string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
             };
 
             chat.Partner = new Author()
             {
                 Name = partnerName,
-                Avatar = (ImageSource)string.Format("https://portal.example/de/person/ImageSm/{0}", partnerPersonId.ToString())
+                Avatar = string.Format("https://portal.example/de/person/ImageSm/{0}", partnerPersonId.ToString())
             };
 
             HttpMessengerRepository repo = new HttpMessengerRepository();
             var data = await repo.GetDataVolunteer(volunteerId, partnerId);
-            DateTime counter = new DateTime();
+            DateTime lastMarkerDate = new DateTime();
 
             foreach (Volunteermessage message in data)
             {
-                if (message.Datum.Date > counter.Date)
+                if (message.Datum.Date > lastMarkerDate.Date)
                 {
                     chat.Messages.Add(new Message { IsTimeBreak = true, Datum = message.Datum.Date });
-                    counter = message.Datum;
+                    lastMarkerDate = message.Datum;
                 }
 
                 chat.Messages.Add(new Message()
@@ -181,7 +181,7 @@ namespace Cyronex.Volunteers.Phone
                 });
             }
 
-            if (counter.Date < DateTime.Today.Date)
+            if (lastMarkerDate.Date < DateTime.Today.Date)
             {
                 chat.Messages.Add(new Message { IsTimeBreak = true, Datum = DateTime.Today.Date });
             }
@@ -200,7 +200,7 @@ namespace Cyronex.Volunteers.Phone
             chat.Volunteer = new Author()
             {
                 Name = volunteerName,
-                Avatar = (ImageSource)string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
+                Avatar = string.Format("https://portal.example/de/person/ImageSm/{0}", App.LoginInfo.PersonId.ToString())
             };
 
             chat.Partner = new Author()
@@ -212,7 +212,7 @@ namespace Cyronex.Volunteers.Phone
 
             HttpMessengerRepository repo = new HttpMessengerRepository();
             var data = await repo.GetDataSchicht(schichtId);
-            DateTime counter = new DateTime();
+            DateTime lastMarkerDate = new DateTime();
 
             foreach (Volunteermessage message in data)
             {
@@ -220,14 +220,14 @@ namespace Cyronex.Volunteers.Phone
                 {
                     if (!chat.Autoren.ContainsKey(message.AbsenderId.Value))
                     {
-                        chat.Autoren.Add(message.AbsenderId.Value, new Author() { Name = message.Absendername, Avatar = (ImageSource)string.Format("https://portal.example/de/person/ImageSm/{0}", message.PersonId) });
+                        chat.Autoren.Add(message.AbsenderId.Value, new Author() { Name = message.Absendername, Avatar = string.Format("https://portal.example/de/person/ImageSm/{0}", message.PersonId) });
                     }
                 }
 
-                if (message.Datum.Date > counter.Date)
+                if (message.Datum.Date > lastMarkerDate.Date)
                 {
                     chat.Messages.Add(new Message { IsTimeBreak = true, Datum = message.Datum.Date });
-                    counter = message.Datum;
+                    lastMarkerDate = message.Datum;
                 }
 
                 chat.Messages.Add(new Message()
@@ -239,7 +239,7 @@ namespace Cyronex.Volunteers.Phone
                 });
             }
 
-            if (counter.Date < DateTime.Today.Date)
+            if (lastMarkerDate.Date < DateTime.Today.Date)
             {
                 chat.Messages.Add(new Message { IsTimeBreak = true, Datum = DateTime.Today.Date });
             }

@@ -92,9 +92,9 @@ public static class Helper
         if (!string.IsNullOrEmpty(loginData.Email) & !string.IsNullOrEmpty(loginData.Password))
         {
 
-            HttpAccountRepository rep = new HttpAccountRepository();
-            LoginResponseDto result = await rep.Login(loginData.Email, loginData.Password);
-            if (result.IsValid)
+            HttpAccountRepository accountRepository = new HttpAccountRepository();
+            LoginResponseDto loginResponse = await accountRepository.Login(loginData.Email, loginData.Password);
+            if (loginResponse.IsValid)
             {
                 string language = loginData.Language;
                 if(string.IsNullOrEmpty(language))
@@ -103,16 +103,16 @@ public static class Helper
                     Preferences.Set("Language", language);
                 }
 
-                App.Benutzername = result.Name;
+                App.Benutzername = loginResponse.Name;
 
-                App.LoginInfo = new LoginInfo() { Email = loginData.Email, Password = loginData.Password, Benutzername = result.Name, Language = language, 
-                                                  IsVolunteer = result.IsVolunteer, IsUser = result.IsUser, PersonId = result.PersonId, BenutzerId = result.BenutzerId };
+                App.LoginInfo = new LoginInfo() { Email = loginData.Email, Password = loginData.Password, Benutzername = loginResponse.Name, Language = language, 
+                                                  IsVolunteer = loginResponse.IsVolunteer, IsUser = loginResponse.IsUser, PersonId = loginResponse.PersonId, BenutzerId = loginResponse.BenutzerId };
                 
                 SetLanguage(language);
 
                 // Remembered so that a later user-mode match can flag the person as both user and
                 // volunteer for this event.
-                bool bIsVolunteerForSelectedEvent = false;
+                bool isVolunteerForSelectedEvent = false;
                 if (loginData.VeranstaltungId.HasValue)
                 {
                     // Defaults to "Volunteer" when nothing is stored. It decides only which branch
@@ -121,8 +121,8 @@ public static class Helper
 
                     if (App.LoginInfo.IsVolunteer)
                     {
-                        HttpPersonRepository person = new HttpPersonRepository();
-                        List<Anmeldung> anmeldungen = await person.Anmeldungen(App.LoginInfo.PersonId.Value);
+                        HttpPersonRepository personRepository = new HttpPersonRepository();
+                        List<Anmeldung> anmeldungen = await personRepository.Anmeldungen(App.LoginInfo.PersonId.Value);
                         Anmeldung anmeldung = anmeldungen.FirstOrDefault(x => x.VeranstaltungId == loginData.VeranstaltungId);
                         if (anmeldung != null)
                         {
@@ -131,8 +131,8 @@ public static class Helper
                             App.LoginInfo.Anmeldung = anmeldung;
                             App.LoginInfo.VeranstaltungId = anmeldung.VeranstaltungId;
                             App.LoginInfo.Accessmodus = Accessmodus.Volunteer;
-                            bIsVolunteerForSelectedEvent = true;
-                            if(result.IsVolunteer & access == "Volunteer")
+                            isVolunteerForSelectedEvent = true;
+                            if(loginResponse.IsVolunteer & access == "Volunteer")
                             {
                                 SetTheme(anmeldung.Theme);
                                 loginResult = "Volunteer";
@@ -144,8 +144,7 @@ public static class Helper
                     // Accessmodus end up with the user values.
                     if(App.LoginInfo.IsUser)
                     {
-                        HttpAccountRepository account = new HttpAccountRepository();
-                        List<Eventzugriff> eventZugriffe = await rep.Veranstaltungen(App.LoginInfo.Email);
+                        List<Eventzugriff> eventZugriffe = await accountRepository.Veranstaltungen(App.LoginInfo.Email);
                         Eventzugriff eventZugriff = eventZugriffe.FirstOrDefault(x => x.VeranstaltungId == loginData.VeranstaltungId);
                         if (eventZugriff != null)
                         {
@@ -153,7 +152,7 @@ public static class Helper
                             App.LoginInfo.VeranstaltungId = eventZugriff.VeranstaltungId;
                             App.LoginInfo.Accessmodus = Accessmodus.User;
                             App.LoginInfo.BenutzerId = eventZugriff.BenutzerId;
-                            if (result.IsUser & access == "User")
+                            if (loginResponse.IsUser & access == "User")
                             {
                                 // User mode always uses the Norlania theme, whatever the event's
                                 // own theme is.
@@ -161,7 +160,7 @@ public static class Helper
                                 loginResult = "User";
                             }
 
-                            if (bIsVolunteerForSelectedEvent)
+                            if (isVolunteerForSelectedEvent)
                             {
                                 App.LoginInfo.IsUserAndVolunteerForSelectedEvent = true;
                             }
@@ -194,7 +193,7 @@ public static class Helper
     /// <summary>
     /// Also sets CultureInfo.CurrentCulture, but only for the thread that calls it.
     /// </summary>
-    public static void SetLanguage2(string language)
+    public static void SetLanguageForCurrentThread(string language)
     {
         var culture = new System.Globalization.CultureInfo(language);
         Thread.CurrentThread.CurrentCulture = culture;

@@ -28,13 +28,13 @@ public partial class LoginPage : ContentPage
 
 		try
 		{
-			var aci = new HttpAccountRepository();
+			var accountRepository = new HttpAccountRepository();
 
-			LoginResponseDto p = await aci.Login(vm.Email, vm.Password);
+			LoginResponseDto loginResponse = await accountRepository.Login(vm.Email, vm.Password);
 
-			if (p.IsValid)
+			if (loginResponse.IsValid)
 			{
-				App.Benutzername = p.Name;
+				App.Benutzername = loginResponse.Name;
 
 				Preferences.Set("Email", vm.Email);
 				await SecureStorage.Default.SetAsync("Password", vm.Password);
@@ -44,15 +44,15 @@ public partial class LoginPage : ContentPage
 				{
 					Email = vm.Email,
 					Password = vm.Password,
-					Benutzername = p.Name,
+					Benutzername = loginResponse.Name,
 					Language = vm.Language,
-					IsVolunteer = p.IsVolunteer,
-					IsUser = p.IsUser
+					IsVolunteer = loginResponse.IsVolunteer,
+					IsUser = loginResponse.IsUser
 				};
 
-				if (p.IsVolunteer)
+				if (loginResponse.IsVolunteer)
 				{
-					App.LoginInfo.PersonId = p.PersonId.Value;
+					App.LoginInfo.PersonId = loginResponse.PersonId.Value;
 
 					// Device Token schicken
 					var token = Preferences.Get("DeviceToken", "");
@@ -70,8 +70,8 @@ public partial class LoginPage : ContentPage
 							device = Devices.Android;
 						}
 
-						HttpPersonRepository hpr = new HttpPersonRepository();
-						await hpr.RegisterNotification(App.LoginInfo.PersonId.Value, token, device);
+						HttpPersonRepository personRepository = new HttpPersonRepository();
+						await personRepository.RegisterNotification(App.LoginInfo.PersonId.Value, token, device);
 					}
 
 				}
@@ -80,7 +80,7 @@ public partial class LoginPage : ContentPage
 			}
 			else
 			{
-				vm.ErrorMessage = p.ErrorMessage;
+				vm.ErrorMessage = loginResponse.ErrorMessage;
 			}
 		}
 		catch (Exception ex)

@@ -112,7 +112,7 @@ namespace Cyronex.Volunteers.Phone
             }
         }
 
-        #region Login_Problembeschreibung
+        #region Login_Nutzungsbedingungen
 
         public string Login_Nutzungsbedingungen
         {

@@ -77,21 +77,21 @@ namespace Cyronex.Volunteers.Phone
                 return false;
             }
             Pins.Clear();
-            List<string> temp = new List<string>();
+            List<string> pinnedAddresses = new List<string>();
             foreach (EinsatzHeader header in vm.Einsaetze)
             {
                 // An entry is skipped when it has no venue name or no address.
-                if (!temp.Contains(header.Lage) & !String.IsNullOrEmpty(header.Venue) & !String.IsNullOrEmpty(header.Lage))
+                if (!pinnedAddresses.Contains(header.Lage) & !String.IsNullOrEmpty(header.Venue) & !String.IsNullOrEmpty(header.Lage))
                 {
-                    temp.Add(header.Lage);
+                    pinnedAddresses.Add(header.Lage);
                     AddPin(header.Lage, header.Venue);
                 }
             }
             if (!String.IsNullOrEmpty(App.LoginInfo.Anmeldung.Lage_Volunteercenter))
             {
-                if (!temp.Contains(App.LoginInfo.Anmeldung.Lage_Volunteercenter))
+                if (!pinnedAddresses.Contains(App.LoginInfo.Anmeldung.Lage_Volunteercenter))
                 {
-                    temp.Add(App.LoginInfo.Anmeldung.Lage_Volunteercenter);
+                    pinnedAddresses.Add(App.LoginInfo.Anmeldung.Lage_Volunteercenter);
                     AddPin(App.LoginInfo.Anmeldung.Lage_Volunteercenter, "Volunteer Center");
                 }
             }
@@ -104,12 +104,12 @@ namespace Cyronex.Volunteers.Phone
         /// <summary>
         /// Returns null when geocoding finds no match for the address or fails (e.g. offline).
         /// </summary>
-        public async Task<Location> GetLocation(string adress)
+        public async Task<Location> GetLocation(string address)
         {
             try
             {
-                var location = await Geocoding.Default.GetLocationsAsync(adress);
-                return location.FirstOrDefault();
+                var locations = await Geocoding.Default.GetLocationsAsync(address);
+                return locations.FirstOrDefault();
             }
             catch (Exception)
             {
@@ -124,7 +124,7 @@ namespace Cyronex.Volunteers.Phone
             // pin whose address is not found is left out.
             if(pins.Count == 0) { return null; }
 
-            var location = await GetLocation(pins[0].Adress);
+            var location = await GetLocation(pins[0].Address);
 
             var map = location != null ? new Microsoft.Maui.Controls.Maps.Map(new MapSpan(location, Degrees, Degrees)) : new Microsoft.Maui.Controls.Maps.Map();
 
@@ -133,7 +133,7 @@ namespace Cyronex.Volunteers.Phone
             {
                 // Each address is geocoded again, including the first, so every pin costs one
                 // lookup.
-                location = await GetLocation(pinInfo.Adress);
+                location = await GetLocation(pinInfo.Address);
                 if (location == null)
                     continue;
                 var pin = new Pin
@@ -154,16 +154,16 @@ namespace Cyronex.Volunteers.Phone
         {
             if (Pins.Count == 0)
             {
-                Pins.Add(new PinInfo() { Adress = "Kaiserslautern, Deutschland", Label = "Norlania.de" });
+                Pins.Add(new PinInfo() { Address = "Kaiserslautern, Deutschland", Label = "Norlania.de" });
             }
             var map = await GetMap(Pins);
             // The map replaces the whole page content; a new map is built on each refresh.
             Content = map;
         }
 
-        public void AddPin(string adress, string label)
+        public void AddPin(string address, string label)
         {
-            Pins.Add(new PinInfo() { Adress = adress, Label = label });
+            Pins.Add(new PinInfo() { Address = address, Label = label });
         }
         #endregion
     }

@@ -69,7 +69,7 @@ namespace Cyronex.Volunteers.Phone
     /// </summary>
     public class PinInfo
     { 
-        public string Adress { get; set; }
+        public string Address { get; set; }
         public string Label { get; set; }
     }
 }

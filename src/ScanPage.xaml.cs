@@ -50,11 +50,11 @@ namespace Cyronex.Volunteers.Phone
         private void ShowScanView()
         {
             var view=new ScanView();
-            view.Scanned += async (_, y) =>
+            view.Scanned += async (_, code) =>
             {
                 // Runs in an async void handler after the await. An exception from CheckIn is not
                 // caught here.
-                var result = await CheckIn(y);
+                var result = await CheckIn(code);
                 // Null covers two cases: a scan that is not a Guid, and a null result from the
                 // repository.
                 if(result == null)
@@ -72,15 +72,14 @@ namespace Cyronex.Volunteers.Phone
 
        
 
-        public async Task<CheckInResponse> CheckIn(string y)
+        public async Task<CheckInResponse> CheckIn(string code)
         {
             // Only Guid-formatted codes reach the server. Any other scanned text returns null
             // without a request.
-            if (Guid.TryParse(y, out var id))
+            if (Guid.TryParse(code, out var id))
             {
                 var repo = new HttpErfassungRepository();
-                var result = await repo.Checkin(id, App.LoginInfo.VeranstaltungId);
-                return result;
+                return await repo.Checkin(id, App.LoginInfo.VeranstaltungId);
             }
             return null;
         }

@@ -16,13 +16,13 @@ namespace Cyronex.Volunteers.Phone
         /// </summary>
         private async void ContentPage_Loaded(object sender, EventArgs e)
         {
-            string result = await Helper.TryLogin();
-            if (result == "Volunteer")
+            string role = await Helper.TryLogin();
+            if (role == "Volunteer")
             {
                Application.Current.MainPage = new AppShell();
                 return;
             }
-            if (result == "User")
+            if (role == "User")
             {
                 Application.Current.MainPage = new AdminShell();
                 return;

@@ -84,10 +84,9 @@ public partial class SchichtenPage : ContentPage
         {
             var page = new EinsatzPage();
 
-            // This local shadows the page field; this.vm is the list's view model.
-            var vm = new EinsatzPageViewModel()
+            var einsatzViewModel = new EinsatzPageViewModel()
             {
-                Benutzername = this.vm.Benutzername,
+                Benutzername = vm.Benutzername,
                 VolunteerId = App.LoginInfo.Anmeldung.VolunteerId,
                 Veranstaltungsbezeichnung = App.LoginInfo.Anmeldung.Bezeichnung,
                 Veranstaltungslogo = App.LoginInfo.Anmeldung.Logo,
@@ -96,7 +95,7 @@ public partial class SchichtenPage : ContentPage
             };
             try
             {
-                await vm.LoadData(item.Id);
+                await einsatzViewModel.LoadData(item.Id);
             }
             catch (Exception ex)
             {
@@ -105,8 +104,8 @@ public partial class SchichtenPage : ContentPage
             }
 
 
-            page.vm = vm;
-            page.BindingContext = vm;
+            page.vm = einsatzViewModel;
+            page.BindingContext = einsatzViewModel;
             await Navigation.PushAsync(page);
         }
     }

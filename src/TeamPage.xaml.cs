@@ -18,8 +18,7 @@ public partial class TeamPage : ContentPage
 
     private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
     {
-        Volunteer v = (Volunteer)e.Parameter;
-        await ShowVolunteerMenu(v);
+        await ShowVolunteerMenu((Volunteer)e.Parameter);
     }
 
     private async Task<bool> ShowVolunteerMenu(Volunteer volunteer)
@@ -80,23 +79,21 @@ public partial class TeamPage : ContentPage
             if (action == AppResources.Messenger)
             {
                 var page = new ChatPage();
-                // This local shadows the page's vm field, so the initializer must use this.vm to
-                // read the shift data.
-                var vm = new ChatViewModel()
+                var chatViewModel = new ChatViewModel()
                 {
                     MessageTyp = MessageTyp.Volunteer,
                     Titel = volunteer.Name,
-                    VeranstaltungId = this.vm.Anmeldung.VeranstaltungId,
-                    VolunteerId = this.vm.Anmeldung.VolunteerId,
-                    VolunteerName = this.vm.Anmeldung.VolunteerId.ToString(),
+                    VeranstaltungId = vm.Anmeldung.VeranstaltungId,
+                    VolunteerId = vm.Anmeldung.VolunteerId,
+                    VolunteerName = vm.Anmeldung.VolunteerId.ToString(),
                     PartnerId = volunteer.Id,
                     PartnerName = volunteer.Name,
                     Absendername = App.LoginInfo.Benutzername,
                     PersonId = App.LoginInfo.PersonId.Value
                 };
-                page.vm = vm;
+                page.vm = chatViewModel;
 
-                page.BindingContext = vm;
+                page.BindingContext = chatViewModel;
 
                 // InitChat runs after the push, once the page is on the navigation stack.
                 await Navigation.PushAsync(page);
@@ -146,10 +143,10 @@ public partial class TeamPage : ContentPage
             }
             if (action == AppResources.Check_In)
             {
-                HttpErfassungRepository erfr = new HttpErfassungRepository();
+                HttpErfassungRepository repo = new HttpErfassungRepository();
                 // Local state changes only when the server accepts the check-in; on failure the
                 // row keeps its previous status and color.
-                if (await erfr.Checkin(volunteer.EinsatzId, true))
+                if (await repo.Checkin(volunteer.EinsatzId, true))
                 {
                     if (vm.Volunteers != null)
                     {
@@ -171,13 +168,12 @@ public partial class TeamPage : ContentPage
             if (action == AppResources.Check_In_stornieren)
             {
                 // Undoing a check-in needs explicit confirmation; a plain check-in does not.
-                bool storn = await DisplayAlert(AppResources.Rueckfrage,
+                if (await DisplayAlert(AppResources.Rueckfrage,
                     AppResources.EinsatzPage_Check_In_rueckgaengig_machen, AppResources.Ja,
-                    AppResources.Nein);
-                if (storn)
+                    AppResources.Nein))
                 {
-                    HttpErfassungRepository erfr = new HttpErfassungRepository();
-                    if (await erfr.Checkin(volunteer.EinsatzId, false))
+                    HttpErfassungRepository repo = new HttpErfassungRepository();
+                    if (await repo.Checkin(volunteer.EinsatzId, false))
                     {
                         if (vm.Volunteers != null)
                         {
@@ -207,21 +203,21 @@ public partial class TeamPage : ContentPage
         // The tab bar is hidden on the pushed chat page as well as on this one.
         Shell.SetTabBarIsVisible(page, false);
 
-        var vm = new ChatViewModel()
+        var chatViewModel = new ChatViewModel()
         {
             MessageTyp = MessageTyp.Schicht,
-            Titel = $"Schicht {this.vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm")} {this.vm.Einsatz.Venue}",
-            VeranstaltungId = this.vm.Anmeldung.VeranstaltungId,
-            VolunteerId = this.vm.Anmeldung.VolunteerId,
-            VolunteerName = this.vm.Anmeldung.VolunteerId.ToString(),
-            PartnerId = this.vm.Einsatz.SchichtId,
-            PartnerName = $"Schicht {this.vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm")} {this.vm.Einsatz.Venue}",
+            Titel = $"Schicht {vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm")} {vm.Einsatz.Venue}",
+            VeranstaltungId = vm.Anmeldung.VeranstaltungId,
+            VolunteerId = vm.Anmeldung.VolunteerId,
+            VolunteerName = vm.Anmeldung.VolunteerId.ToString(),
+            PartnerId = vm.Einsatz.SchichtId,
+            PartnerName = $"Schicht {vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm")} {vm.Einsatz.Venue}",
             Absendername = App.LoginInfo.Benutzername,
             PersonId = App.LoginInfo.PersonId.Value
         };
-        page.vm = vm;
+        page.vm = chatViewModel;
 
-        page.BindingContext = vm;
+        page.BindingContext = chatViewModel;
 
         await Navigation.PushAsync(page);
         page.InitChat();

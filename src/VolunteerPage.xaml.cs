@@ -64,9 +64,8 @@ namespace Cyronex.Volunteers.Phone
             // Handlers are cleared before a new recognizer is added because this runs on every
             // appearance. Without the Clear, each return to the page would add another handler,
             // and one tap would open the assignment page several times.
-            var grid = (Grid)pnlEinsatzinfo;
-            grid.GestureRecognizers.Clear();
-            grid.GestureRecognizers.Add(tapGestureRecognizer);
+            pnlEinsatzinfo.GestureRecognizers.Clear();
+            pnlEinsatzinfo.GestureRecognizers.Add(tapGestureRecognizer);
 
 
             // The handbook panel is shown only when there is a German handbook URL, even though
@@ -99,17 +98,8 @@ namespace Cyronex.Volunteers.Phone
             {
                 vm.Anmeldung.Fachbereich = dto.Fachbereich;
                 vm.Anmeldung.Status = dto.Status;
-                if (dto.Einsatz != null)
-                {
-                    vm.Einsatz = dto.Einsatz;
-                }
-                else
-                {
-                    vm.Einsatz = null;
-                }
-                string twoLetterIsoLanguageName = Thread.CurrentThread.CurrentCulture.Name;
-                List<Models.News> news = await repository.GetTopNews(volunteerId, twoLetterIsoLanguageName);
-                vm.News = news;
+                vm.Einsatz = dto.Einsatz;
+                vm.News = await repository.GetTopNews(volunteerId, Thread.CurrentThread.CurrentCulture.Name);
                 vm.Messages = dto.Messages;
                 // The messages panel is shown only for a positive unread count, so a count of zero
                 // or less hides it.
@@ -140,8 +130,7 @@ namespace Cyronex.Volunteers.Phone
         {
             // IsRefreshing is set back to false even when LoadData returns false.
             vm.IsRefreshing = true;
-            var volunteerId = App.LoginInfo.Anmeldung.VolunteerId;
-            await LoadData(volunteerId);
+            await LoadData(App.LoginInfo.Anmeldung.VolunteerId);
             vm.IsRefreshing = false;
         }
 
@@ -157,41 +146,40 @@ namespace Cyronex.Volunteers.Phone
         private async void btnVolunteerCenter_Click(object sender, EventArgs e)
         {
             ChatPage page = new ChatPage();
-            ChatViewModel vm = new ChatViewModel();
-            vm.MessageTyp = MessageTyp.Zentrale;
-            vm.Titel = "Volunteer Center";
-            vm.VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId;
-            vm.VolunteerId = App.LoginInfo.Anmeldung.VolunteerId;
-            vm.VolunteerName = App.LoginInfo.Anmeldung.VolunteerId.ToString();
-            vm.PartnerId = System.Guid.Empty;
-            vm.PartnerPersonId = System.Guid.Empty;
-            vm.PartnerName = "Volunteer Center";
-            vm.Absendername = App.LoginInfo.Benutzername;
-            vm.PersonId = this.vm.PersonId;
-            page.vm = vm;
-            page.BindingContext = vm;
+            ChatViewModel chatViewModel = new ChatViewModel();
+            chatViewModel.MessageTyp = MessageTyp.Zentrale;
+            chatViewModel.Titel = "Volunteer Center";
+            chatViewModel.VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId;
+            chatViewModel.VolunteerId = App.LoginInfo.Anmeldung.VolunteerId;
+            chatViewModel.VolunteerName = App.LoginInfo.Anmeldung.VolunteerId.ToString();
+            chatViewModel.PartnerId = Guid.Empty;
+            chatViewModel.PartnerPersonId = Guid.Empty;
+            chatViewModel.PartnerName = "Volunteer Center";
+            chatViewModel.Absendername = App.LoginInfo.Benutzername;
+            chatViewModel.PersonId = vm.PersonId;
+            page.vm = chatViewModel;
+            page.BindingContext = chatViewModel;
             await Navigation.PushAsync(page);
             // InitChat runs only after the page has been pushed. The unread reset for the
             // central-office chat is then sent, so the badge count drops only once the chat has
             // been opened.
             page.InitChat();
-            HttpMessengerRepository repositoryV = new HttpMessengerRepository();
+            HttpMessengerRepository repository = new HttpMessengerRepository();
             ChatResetRequest request = new ChatResetRequest()
             {
                 VeranstaltungId = App.LoginInfo.Anmeldung.VeranstaltungId,
                 Typ = MessageTyp.Zentrale,
                 VolunteerId = App.LoginInfo.Anmeldung.VolunteerId
             };
-            await repositoryV.Reset(request);
+            await repository.Reset(request);
         }
 
         private async void Shellcommand_Tapped(object sender, EventArgs e)
         {
-            TappedEventArgs eP = (TappedEventArgs)e;
-            var param = eP.Parameter.ToString();
+            var route = ((TappedEventArgs)e).Parameter.ToString();
             // The tap parameter holds a route name. The "//" prefix makes it an absolute Shell
             // route, so navigation replaces the stack instead of pushing onto it.
-            await Shell.Current.GoToAsync("//" + param);
+            await Shell.Current.GoToAsync("//" + route);
         }
         private async void Venues_Tapped(object sender, EventArgs e)
         {
@@ -206,9 +194,9 @@ namespace Cyronex.Volunteers.Phone
         private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
         {
             EinsatzPage page = new EinsatzPage();
-            EinsatzPageViewModel vm = new EinsatzPageViewModel()
+            EinsatzPageViewModel einsatzViewModel = new EinsatzPageViewModel()
             {
-                Benutzername = this.vm.Benutzername,
+                Benutzername = vm.Benutzername,
                 VolunteerId = App.LoginInfo.Anmeldung.VolunteerId,
                 Veranstaltungsbezeichnung = App.LoginInfo.Anmeldung.Bezeichnung,
                 Veranstaltungslogo = App.LoginInfo.Anmeldung.Logo,
@@ -219,19 +207,19 @@ namespace Cyronex.Volunteers.Phone
             // LoadData sets Einsatz to null when there is no current assignment: nothing to open.
             // The assignment data is loaded before the page is pushed, so the page first appears
             // already filled.
-            if (this.vm.Einsatz == null)
+            if (vm.Einsatz == null)
                 return;
             try
             {
-                await vm.LoadData(this.vm.Einsatz.Id);
+                await einsatzViewModel.LoadData(vm.Einsatz.Id);
             }
             catch (Exception ex)
             {
                 await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
                 return;
             }
-            page.vm = vm;
-            page.BindingContext = vm;
+            page.vm = einsatzViewModel;
+            page.BindingContext = einsatzViewModel;
             await Navigation.PushAsync(page);
         }
 
@@ -258,9 +246,9 @@ namespace Cyronex.Volunteers.Phone
         private async void btnNews_Clicked(object sender, EventArgs e)
         {
             NewsPage page = new NewsPage();
-            NewsViewModel vm = new NewsViewModel();
-            page.vm = vm;
-            page.BindingContext = vm;
+            NewsViewModel newsViewModel = new NewsViewModel();
+            page.vm = newsViewModel;
+            page.BindingContext = newsViewModel;
             try
             {
                 await page.LoadData(App.LoginInfo.Anmeldung.VolunteerId);

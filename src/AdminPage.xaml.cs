@@ -49,32 +49,29 @@ namespace Cyronex.Volunteers.Phone
 
         public async Task<bool> LoadData()
         {
-            var h = new HttpNewsRepository();
+            var newsRepository = new HttpNewsRepository();
             // News language follows the current thread culture name.
             var lang = Thread.CurrentThread.CurrentCulture.Name;
-            var l = await h.GetTopNews(App.LoginInfo.VeranstaltungId, lang);
-
-            vm.News = l;
+            vm.News = await newsRepository.GetTopNews(App.LoginInfo.VeranstaltungId, lang);
             vm.LastRefresh = DateTime.Now;
             return true;
         }
 
         private async void btnNews_Clicked(object sender, EventArgs e)
         {
-            NewsPage p = new NewsPage();
-            NewsViewModel m = new NewsViewModel();
-            p.vm = m;
-            p.BindingContext = m;
+            NewsPage page = new NewsPage();
+            NewsViewModel newsViewModel = new NewsViewModel();
+            page.vm = newsViewModel;
+            page.BindingContext = newsViewModel;
             // News are loaded before navigation so the page opens already filled.
-            await p.LoadAdminData();
-            await this.Navigation.PushAsync(p);
+            await page.LoadAdminData();
+            await Navigation.PushAsync(page);
 
         }
 
         private async void btnErfassung_Click(object sender, EventArgs e)
         {
-            ScanPage p = new ScanPage();
-            await this.Navigation.PushAsync(p);
+            await Navigation.PushAsync(new ScanPage());
 
         }
 

@@ -22,8 +22,7 @@ public partial class AdminSchichtPage : ContentPage
     /// </summary>
     private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
     {
-        var x = (Volunteer)e.Parameter;
-        await ShowVolunteerMenu(x);
+        await ShowVolunteerMenu((Volunteer)e.Parameter);
     }
 
     /// <summary>

@@ -69,7 +69,7 @@ public class AdminSchichtViewModel : NotificationBase
 
         // Members of a shift on any other day get the disabled colour; on the shift's day, green
         // means checked in and red means not.
-        var check = (Color)Application.Current.Resources["DisabledColor"];
+        var disabledColor = (Color)Application.Current.Resources["DisabledColor"];
 
         foreach (var v in vols)
         {
@@ -81,7 +81,7 @@ public class AdminSchichtViewModel : NotificationBase
             }
             else
             {
-                v.CheckInColor = check;
+                v.CheckInColor = disabledColor;
             }
         }
 

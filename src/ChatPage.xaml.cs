@@ -238,15 +238,13 @@ namespace Cyronex.Volunteers.Phone
                 {
                     System.Diagnostics.Debug.WriteLine(message);
 
-                    var senderObj = vm.Absendername;
-
                     Volunteermessage messageItem = new Volunteermessage()
                     {
                         Id = Guid.NewGuid(),
                         VeranstaltungId = vm.VeranstaltungId,
                         AbsenderId = IsCenter ? null : vm.VolunteerId,
                         EmpfaengerId = IsCenter ? vm.VolunteerId : vm.PartnerId,
-                        Absendername = senderObj,
+                        Absendername = vm.Absendername,
                         PersonId = vm.PersonId,
                         Text = message.Trim(),
                         Datum = DateTime.Now,

@@ -16,9 +16,7 @@ public partial class CheckInPage : ContentPage
     /// </summary>
     async void btnErfassung_Click(object sender, EventArgs e)
     {
-        var seite = new ScanPage();
-
-        await Navigation.PushAsync(seite);
+        await Navigation.PushAsync(new ScanPage());
     }
 
 }

@@ -42,7 +42,7 @@ public partial class EinsatzPage : ContentPage
 			{
 				var swipeGesture = new SwipeGestureRecognizer { Direction = direction };
 				swipeGesture.SetBinding(SwipeGestureRecognizer.CommandParameterProperty, new Binding("."));
-				swipeGesture.Swiped += TapGestureRecognizer_Swiped;
+				swipeGesture.Swiped += SwipeGestureRecognizer_Swiped;
 				grid.GestureRecognizers.Add(swipeGesture);
 			}
 

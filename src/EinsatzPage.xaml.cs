@@ -236,8 +236,7 @@ public partial class EinsatzPage : ContentPage
 
     private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
     {
-        var vol = (Volunteer)e.Parameter;
-        await ShowVolunteerMenu(vol);
+        await ShowVolunteerMenu((Volunteer)e.Parameter);
     }
 
     private async Task<bool> ShowVolunteerMenu(Volunteer volunteer)
@@ -339,7 +338,7 @@ public partial class EinsatzPage : ContentPage
                     recipients.Add(volunteer.Email);
                     // The subject is filled from the event name, shift start and venue; the body
                     // is left empty.
-                    await Microsoft.Maui.ApplicationModel.Communication.Email.ComposeAsync($"{string.Format(AppResources._0_Schicht_1_2, vm.Anmeldung.Bezeichnung, vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm"), vm.Einsatz.Venue)}", "", recipients.ToArray());
+                    await Microsoft.Maui.ApplicationModel.Communication.Email.ComposeAsync(string.Format(AppResources._0_Schicht_1_2, vm.Anmeldung.Bezeichnung, vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm"), vm.Einsatz.Venue), "", recipients.ToArray());
                 }
                 catch (Exception eX)
                 {
@@ -439,7 +438,7 @@ public partial class EinsatzPage : ContentPage
     /// same-day rule as in the menu applies, but neither the shift-lead role nor the check-in mode
     /// is checked here.
     /// </summary>
-    private async void TapGestureRecognizer_Swiped(object sender, SwipedEventArgs e)
+    private async void SwipeGestureRecognizer_Swiped(object sender, SwipedEventArgs e)
     {
         var vol = (Volunteer)e.Parameter;
         switch (e.Direction)

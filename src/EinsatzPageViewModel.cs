@@ -175,7 +175,7 @@ namespace Cyronex.Volunteers.Phone
                     {
                         // Used when the assignment is marked as checked in but has no check-in
                         // time.
-                        result = string.Format(Resources.AppResources.Du_hast_eingecheckt);
+                        result = Resources.AppResources.Du_hast_eingecheckt;
                     }
                 }
                 else
@@ -255,7 +255,7 @@ namespace Cyronex.Volunteers.Phone
                             }
                             else
                             {
-                                result = string.Format(Resources.AppResources.Du_warst_zu_dieser_Schicht_nicht_eingecheckt);
+                                result = Resources.AppResources.Du_warst_zu_dieser_Schicht_nicht_eingecheckt;
                             }
                             break;
                     }
@@ -288,11 +288,11 @@ namespace Cyronex.Volunteers.Phone
             // With fewer than 10 team members, rows are 100 high and show photos. With 10 or more,
             // rows are 50 high and show a placeholder. For example, 9 people give 100 and images,
             // while 12 give 50 and the dummy.
-            DataRowSize = data.Count() < 10 ? 100 : 50;
-            IsImageVisible = data.Count() < 10;
+            DataRowSize = data.Count < 10 ? 100 : 50;
+            IsImageVisible = data.Count < 10;
             IsDummyVisible = !IsImageVisible;
 
-            var secondaryColor = (Color)App.Current.Resources["DisabledColor"];
+            var disabledColor = (Color)App.Current.Resources["DisabledColor"];
             foreach (var v in data)
             {
                 // Green or red check-in colours only appear on the shift day. On any other day
@@ -303,7 +303,7 @@ namespace Cyronex.Volunteers.Phone
                 }
                 else
                 {
-                    v.CheckInColor = secondaryColor;
+                    v.CheckInColor = disabledColor;
                 }
 
                 // This flag is only ever set to true here, never back to false. It marks the

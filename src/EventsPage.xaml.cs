@@ -24,7 +24,7 @@ public partial class EventsPage : ContentPage
 
     protected override async void OnAppearing()
     {
-        vm.Benutzername = @App.LoginInfo.Benutzername;
+        vm.Benutzername = App.LoginInfo.Benutzername;
 
         vm.IsVolunteer = App.LoginInfo.IsVolunteer;
         vm.IsUser = App.LoginInfo.IsUser;

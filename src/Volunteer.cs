@@ -71,7 +71,7 @@ public class Volunteer : NotificationBase
     /// Einsatzfunktion.Schichtleiter.ToString(). Both agree only while the enum member keeps that
     /// name.
     /// </summary>
-    public bool IsSchichtleiter => Funktion == "Schichtleiter" ? true : false;
+    public bool IsSchichtleiter => Funktion == "Schichtleiter";
 
     public Color VolunteerColor
     {

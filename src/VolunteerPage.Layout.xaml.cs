@@ -327,7 +327,7 @@ public partial class VolunteerPage : ContentPage
         {
             IsVisible = false,
             Text = "Alle News",
-            TextColor = new Color(0f, 0.6156863f, 1f, 1f),
+            TextColor = Color.FromArgb("#009DFF"),
             ContentLayout = new Button.ButtonContentLayout(Button.ButtonContentLayout.ImagePosition.Right, 20),
             BackgroundColor = Colors.Transparent,
             HorizontalOptions = LayoutOptions.End,
@@ -349,7 +349,7 @@ public partial class VolunteerPage : ContentPage
             Margin = new Thickness(0, 10)
         };
         newsList.SetBinding(BindableLayout.ItemsSourceProperty, "News");
-        BindableLayout.SetItemTemplate(newsList, new DataTemplate(LoadDataTemplate));
+        BindableLayout.SetItemTemplate(newsList, new DataTemplate(LoadNewsTemplate));
         newsPanel.Children.Add(newsList);
 
         var alleNewsIcon = new FontImageSource { FontFamily = "Fa-Solid", Glyph = "\uF054", Size = 24 };

@@ -4,7 +4,7 @@ namespace Cyronex.Volunteers.Phone;
 
 public partial class VolunteerPage : ContentPage
 {
-    private static View LoadDataTemplate()
+    private static View LoadNewsTemplate()
     {
         var layout = new VerticalStackLayout();
 

@@ -257,7 +257,7 @@ namespace Cyronex.Volunteers.Phone
                     else
                         await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK");
                 }
-                catch (Exception ex) { await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK"); }
+                catch (Exception) { await DisplayAlert("Fehler", "Senden fehlgeschlagen.", "OK"); }
             }
             else
             {

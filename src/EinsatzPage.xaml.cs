@@ -313,7 +313,7 @@ public partial class EinsatzPage : ContentPage
                 {
                     PhoneDialer.Open(volunteer.Mobiltelefon);
                 }
-                catch (Exception eX)
+                catch (Exception)
                 {
                     await DisplayAlert(AppResources.Hinweis, AppResources.Fehler_beim_Oeffnen_der_Telefon_Anwendung, AppResources.Abbrechen);
                 }
@@ -325,7 +325,7 @@ public partial class EinsatzPage : ContentPage
                     // The message body starts empty; only the recipient is filled in.
                     await Microsoft.Maui.ApplicationModel.Communication.Sms.ComposeAsync(new SmsMessage("", volunteer.Mobiltelefon));
                 }
-                catch (Exception eX)
+                catch (Exception)
                 {
                     await DisplayAlert(AppResources.Hinweis, AppResources.Fehler_beim_oeffnen_der_SMS_Anwendung, AppResources.Abbrechen);
                 }
@@ -340,7 +340,7 @@ public partial class EinsatzPage : ContentPage
                     // is left empty.
                     await Microsoft.Maui.ApplicationModel.Communication.Email.ComposeAsync(string.Format(AppResources._0_Schicht_1_2, vm.Anmeldung.Bezeichnung, vm.Einsatz.SchichtBeginn.ToString("dd.MM. HH:mm"), vm.Einsatz.Venue), "", recipients.ToArray());
                 }
-                catch (Exception eX)
+                catch (Exception)
                 {
                     await DisplayAlert(AppResources.Hinweis, AppResources.Fehler_beim_oeffnen_der_Email_Anwendung, AppResources.Abbrechen);
                 }
@@ -400,7 +400,7 @@ public partial class EinsatzPage : ContentPage
         {
             PhoneDialer.Open(vm.Einsatz.Hotline);
         }
-        catch (Exception eX)
+        catch (Exception)
         {
             await DisplayAlert(AppResources.Hinweis, AppResources.Fehler_beim_Oeffnen_der_Telefon_Anwendung, AppResources.Abbrechen);
         }
@@ -412,9 +412,9 @@ public partial class EinsatzPage : ContentPage
         {
             await vm.LoadData(vm.Einsatz.Id);
         }
-        catch (Exception eX)
+        catch (Exception ex)
         {
-            await DisplayAlert(AppResources.Hinweis, eX.Message, AppResources.Abbrechen);
+            await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
         }
     }
 
@@ -425,9 +425,9 @@ public partial class EinsatzPage : ContentPage
         {
             await vm.LoadData(vm.Einsatz.Id);
         }
-        catch (Exception eX)
+        catch (Exception ex)
         {
-            await DisplayAlert(AppResources.Hinweis, eX.Message, AppResources.Abbrechen);
+            await DisplayAlert(AppResources.Hinweis, ex.Message, AppResources.Abbrechen);
         }
         vm.IsRefreshing = false;
 

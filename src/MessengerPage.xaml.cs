@@ -27,7 +27,7 @@ public partial class MessengerPage : ContentPage
                 BusyIndicator.IsBusy = true;
                 await LoadData();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }

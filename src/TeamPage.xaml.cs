@@ -135,7 +135,7 @@ public partial class TeamPage : ContentPage
                         "", new string[] { volunteer.Email });
 
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     await DisplayAlert(AppResources.Hinweis,
                         AppResources.Fehler_beim_oeffnen_der_Email_Anwendung, AppResources.Abbrechen);

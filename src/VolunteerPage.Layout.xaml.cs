@@ -7,8 +7,6 @@ namespace Cyronex.Volunteers.Phone;
 
 public partial class VolunteerPage : ContentPage
 {
- private VolunteerViewModel viewModel;
-
     private Grid pnlMessages;
     private VerticalStackLayout pnlEinsatz;
     private Grid pnlEinsatzinfo;

@@ -53,7 +53,7 @@ namespace Cyronex.Volunteers.Phone
                 vm.RefreshImageSm();
                 vm.Anmeldung.RefreshLogo();  
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
